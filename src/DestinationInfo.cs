@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DestinationInfo : MonoBehaviour {
+
+	public string msg = string.Empty;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GPGS_Init : MonoBehaviour {
+
+	void Start () {
+	}
+
+}
