@@ -28,7 +28,7 @@ public class PlatformChunk : MonoBehaviour {
 	void Start () {
 		gameManager = GameObject.FindGameObjectWithTag ("GameM").GetComponent<InfRacer_GameManager> ();
 
-		if (gameManager.challengeType == InfRacer_GameManager.InfiniteRacer_ChallengeType.Standard 
+		if (gameManager.challengeType == InfRacer_GameManager.InfiniteRacer_ChallengeType.Endless 
 		    || gameManager.challengeType == InfRacer_GameManager.InfiniteRacer_ChallengeType.TimerMode
 		    || gameManager.challengeType == InfRacer_GameManager.InfiniteRacer_ChallengeType.FreeRide) {
 			if(isSignalAvailable)
@@ -130,7 +130,7 @@ public class PlatformChunk : MonoBehaviour {
 	public void ResetSignal()
 	{
 		if (isSignalAvailable) {
-			if (gameManager.challengeType == InfRacer_GameManager.InfiniteRacer_ChallengeType.Standard
+			if (gameManager.challengeType == InfRacer_GameManager.InfiniteRacer_ChallengeType.Endless
 				|| gameManager.challengeType == InfRacer_GameManager.InfiniteRacer_ChallengeType.TimerMode 
 			    || gameManager.challengeType == InfRacer_GameManager.InfiniteRacer_ChallengeType.FreeRide) {
 				if(isSignalAvailable)
