@@ -40,7 +40,7 @@ namespace UnityEngine
 				tmax = Math.Min(tmax, Math.Max(t1, t2));
 			}
 			distance = tmin;
-			return tmin <= tmax;
+			return tmin <= tmax && tmin > 0;
 		}
 	}
 
@@ -77,10 +77,9 @@ namespace UnityEngine
 			Vector3 oc = ray.origin - WorldCenter;
 			float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - WorldRadius * WorldRadius, disc = b * b - c;
 			distance = 0;
-			if (disc < 0) return false;
-			float s = (float)Math.Sqrt(disc);
-			distance = -b - s >= 0 ? -b - s : -b + s;
-			return distance >= 0;
+			if (disc < 0 || c <= 0) return false;
+			distance = -b - (float)Math.Sqrt(disc);
+			return distance > 0;
 		}
 	}
 
