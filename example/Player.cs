@@ -117,7 +117,7 @@ public static class Player
 		Engine.Frame();
 	}
 
-	/// <summary>The screen: scene, active panels, texts, text meshes and sliders.</summary>
+	/// <summary>The screen: scene, active panels, texts, text meshes, sliders and the sounds playing.</summary>
 	public static string Screen()
 	{
 		List<string> lines = new List<string> { "== " + Engine.sceneName + " ==" };
@@ -132,6 +132,8 @@ public static class Player
 			if (m != null) lines.Add(g.name + ": " + m.text);
 			Slider s = g.GetComponent<Slider>();
 			if (s != null) lines.Add(g.name + " [" + s.value.ToString("0.##", CultureInfo.InvariantCulture) + "]");
+			AudioSource a = g.GetComponent<AudioSource>();
+			if (a != null && a.isPlaying) lines.Add(g.name + " plays " + a.clip.name + (a.loop ? " (loop)" : "") + " at " + a.volume.ToString("0.##", CultureInfo.InvariantCulture));
 		}
 		return string.Join("\n", lines);
 	}
