@@ -37,7 +37,7 @@ public static class Player
 		{
 			switch (w[0])
 			{
-				case "load": Application.LoadLevel(w[1]); Engine.Frame(); break;
+				case "load": Application.LoadLevel(w[1]); Engine.Frame(); Engine.Frame(); break;
 				case "wait": Engine.Run(Float(w[1])); break;
 				case "click": Click(Target(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
 				case "type": Target(w[1]).GetComponent<InputField>().text = rest; Engine.Frame(); break;
