@@ -15,6 +15,12 @@ namespace SA.Common.Pattern
 	{
 		static T instance;
 
+		static Singleton ()
+		{
+			// A reset engine stands for a fresh start of the app: a new instance then.
+			Engine.Resetting += delegate { instance = null; };
+		}
+
 		public static T Instance {
 			get {
 				if (instance == null) {

@@ -57,6 +57,8 @@ namespace UnityEngine
 		public static bool quitRequested;
 		public static int frameCount;
 		public static string sceneName = "";
+		/// <summary>Raised by Reset, for stand-ins that keep state of their own.</summary>
+		public static event Action Resetting;
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 		public static void RegisterPrefab(string path, Func<GameObject> build) { prefabs[path] = build; }
@@ -82,6 +84,7 @@ namespace UnityEngine
 		/// <summary>Fresh state: no objects, time 0, empty prefs, no errors.</summary>
 		public static void Reset()
 		{
+			if (Resetting != null) Resetting();
 			foreach (GameObject g in roots.ToList()) DestroyNow(g);
 			roots.Clear(); invokes.Clear(); coroutines.Clear(); toDestroy.Clear(); loadedPrefabs.Clear(); log.Clear();
 			pendingScene = null; pendingOp = null; errorCount = 0; quitRequested = false; frameCount = 0; fixedTime = 0; sceneName = "";
