@@ -45,8 +45,9 @@ namespace I2.Loc
 		}
 
 		/// <summary>
-		/// The language set last, or the first language there is; setting a language no source
-		/// has is ignored, and setting one re-localizes every active Localize.
+		/// The language set last (forgotten once no source is left, as on a fresh start), or the
+		/// first language there is; setting a language no source has is ignored, and setting one
+		/// re-localizes every active Localize.
 		/// </summary>
 		public static string CurrentLanguage {
 			get {
@@ -94,6 +95,9 @@ namespace I2.Loc
 		internal static void Unregister (LanguageSource source)
 		{
 			sources.Remove (source);
+			if (sources.Count == 0) {
+				currentLanguage = null;
+			}
 		}
 
 		internal static void Register (Localize localize)
