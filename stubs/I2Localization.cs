@@ -18,6 +18,12 @@ namespace I2.Loc
 		static readonly List<Localize> localizes = new List<Localize> ();
 		static string currentLanguage;
 
+		static LocalizationManager ()
+		{
+			// A reset engine stands for a fresh start of the app.
+			Engine.Resetting += delegate { currentLanguage = null; };
+		}
+
 		/// <summary>
 		/// The languages of every registered source, each once, in order.
 		/// </summary>
@@ -45,9 +51,8 @@ namespace I2.Loc
 		}
 
 		/// <summary>
-		/// The language set last (forgotten once no source is left, as on a fresh start), or the
-		/// first language there is; setting a language no source has is ignored, and setting one
-		/// re-localizes every active Localize.
+		/// The language set last, or the first language there is; setting a language no source
+		/// has is ignored, and setting one re-localizes every active Localize.
 		/// </summary>
 		public static string CurrentLanguage {
 			get {
@@ -95,9 +100,6 @@ namespace I2.Loc
 		internal static void Unregister (LanguageSource source)
 		{
 			sources.Remove (source);
-			if (sources.Count == 0) {
-				currentLanguage = null;
-			}
 		}
 
 		internal static void Register (Localize localize)
