@@ -1,7 +1,8 @@
 // Stand-in for Realistic Car Controller (RCC_CarControllerV3, RCC_Camera, RCC_Settings): a plain
 // kinematic car. While isVehReady, held Up/Down arrows speed it up / brake it (speed in km/h,
 // driven along `direction`: 1 forward, -1 reverse), Left/Right (and the tilt, when the settings
-// ask for the accelerometer) turn it; it moves its own transform every frame.
+// ask for the accelerometer) turn it; it moves its own transform every frame. A kinematic Rigidbody
+// holds it still, as physics would.
 using System;
 using UnityEngine;
 
@@ -65,6 +66,12 @@ public class RCC_CarControllerV3 : MonoBehaviour
 	void Update ()
 	{
 		float dt = Time.deltaTime;
+		Rigidbody body = GetComponent<Rigidbody> ();
+		if (body != null && body.isKinematic) {
+			speed = 0f;
+			currentGear = 0;
+			return;
+		}
 
 		if (isVehReady && Input.GetKey (KeyCode.UpArrow)) {
 			speed = Mathf.Min (MaxSpeed, speed + Acceleration * dt);
