@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics: box and sphere colliders with world-space bounds, a Rigidbody that
 // moves by its velocity, ray casts and overlap tests, and per-fixed-step trigger and collision
-// messages for overlapping pairs (one of the two needs a Rigidbody, as in Unity).
+// messages for overlapping pairs (one of the two needs a Rigidbody, a non-kinematic one for a
+// collision, as in Unity).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -160,6 +161,8 @@ namespace UnityEngine
 					Collider a = all[i], b = all[j];
 					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					if ((ra == null && rb == null) || (ra != null && ra == rb) || !Overlap(a, b)) continue;
+					// Like Unity, only a non-kinematic body makes a collision (kinematic ones still trigger).
+					if (!a.isTrigger && !b.isTrigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
 					now.Add(Tuple.Create(a, b));
 				}
 			foreach (Tuple<Collider, Collider> p in now)
