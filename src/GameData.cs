@@ -101,7 +101,7 @@ public class GameData : MonoBehaviour
 		0, 5000, 7500, 10000}; 
 
 	public static int[] CHALLENGES_PRICE = {0, 0, 0, 1000};
-	public static int[] DIR_PRICE = {0, 5000, 0, 5000, 0, 5000}; 
+	public static int[] DIR_PRICE = {0, 5000, 0, 5000, 0, 5000, 0, 5000}; 
 
 	public static int[] DECAL_PRICE = {0, 2500, 5000, 7500, 10000};
 	public static float[] DECAL_BONUS_PERCENT = {0f, 5f, 10f, 15f, 20f};
@@ -119,7 +119,7 @@ public class GameData : MonoBehaviour
 
 	public static string[] CHALLENGES_NAMES = {"ENDLESS", "TIMER", "FREE RIDE", "ZOMBIE ATTACK"};
 	public static string[] DIRECTION_NAMES = {"ONE-WAY", "TWO-WAY"};
-	public static int NO_OF_CHALLENGES = CHALLENGES_NAMES.Length - 1;
+	public static int NO_OF_CHALLENGES = CHALLENGES_NAMES.Length;
 
 	//ACHIEVEMENTS
 	public static string PREFS_PLAYED_CNT = "PREFS_PLAYED_CNT";
