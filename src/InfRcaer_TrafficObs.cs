@@ -13,7 +13,7 @@ public class InfRcaer_TrafficObs : MonoBehaviour {
 
 	void Start () {
 		playerVeh = GameObject.FindGameObjectWithTag ("Player");
-		gameManager = GameObject.FindGameObjectWithTag ("Logic").GetComponent<InfRacer_GameManager> ();
+		gameManager = GameObject.FindGameObjectWithTag ("GameM").GetComponent<InfRacer_GameManager> ();
 
 		if (!isStaticObs) {
 			speed=Random.Range(10,20);
