@@ -14,7 +14,7 @@ public static partial class Bikes
 		B.Obj("LT", t).transform.localPosition = new Vector3(-1.5f, 0, 0);
 		B.Obj("RT", t).transform.localPosition = new Vector3(1.5f, 0, 0);
 		B.Obj("MT", t).transform.localPosition = new Vector3(0, 0, 12);
-		car.sideTargetPoint = 4;
+		car.sideTargetPoint = 6.6f;
 		car.Heroes = new GameObject[0];
 
 		// FullBody blinks on a respawn; its three sources are the rider's hit and death sounds

@@ -1,19 +1,18 @@
-// SceneHighway1's traffic prefabs (GameM.TrafficVehs): four cars with a close-call trigger, a
-// thief bike whose rider attacks the player, and the police van with its barrel-throwing thief.
+// SceneHighway1's traffic prefabs (GameM.TrafficVehs): six cars with a close-call trigger, two
+// thief bikes whose riders attack the player, and the police van with its barrel-throwing thief.
 using UnityEngine;
 
 public static partial class SceneHighway1
 {
 	static GameObject[] Traffic()
 	{
-		GameObject[] vehs = new GameObject[6];
-		for (int i = 0; i < 4; i++)
+		GameObject[] vehs = new GameObject[9];
+		for (int i = 0; i < 8; i++)
 		{
-			int n = i;
-			vehs[i] = Engine.Template(() => Car("TrafficVehs" + n));
+			string name = "TrafficVehs" + i;
+			vehs[i] = Engine.Template(() => i < 6 ? Car(name) : Thief(name));
 		}
-		vehs[4] = Engine.Template(Thief);
-		vehs[5] = Engine.Template(Van);
+		vehs[8] = Engine.Template(Van);
 		return vehs;
 	}
 
@@ -34,14 +33,14 @@ public static partial class SceneHighway1
 		car.matBody = B.Obj<MeshRenderer>("matBody", car.transform).gameObject;
 		car.myMaterials = new[] { B.Material("myMaterials0"), B.Material("myMaterials1") };
 		car.indicators = B.Objs("indicators", 2, car.transform);
-		// wider than the car (a bike in the next lane passes through it), shorter (sensors meet the car first)
-		B.Box(B.Obj<CloseCallsDetector>("CloseCallsDetector", car.transform).gameObject, new Vector3(0, 0.75f, 0), new Vector3(5, 1.5f, 3), true);
+		// wider than the car (a bike riding between the lanes passes through it), shorter (sensors meet the car first)
+		B.Box(B.Obj<CloseCallsDetector>("CloseCallsDetector", car.transform).gameObject, new Vector3(0, 0.75f, 0), new Vector3(3.4f, 1.5f, 3), true);
 		return car.gameObject;
 	}
 
-	static GameObject Thief()
+	static GameObject Thief(string name)
 	{
-		InfRcaer_TrafficVeh thief = Vehicle("TrafficVehs4", new Vector3(0.8f, 1.2f, 2));
+		InfRcaer_TrafficVeh thief = Vehicle(name, new Vector3(0.8f, 1.2f, 2));
 		for (int i = 0; i < 3; i++) B.Audio(thief.gameObject, "thiefClip" + i);
 		SphereCollider reach = thief.gameObject.AddComponent<SphereCollider>();
 		reach.center = new Vector3(0, 0.6f, 0);
@@ -55,7 +54,7 @@ public static partial class SceneHighway1
 
 	static GameObject Van()
 	{
-		InfRcaer_TrafficVeh van = Vehicle("TrafficVehs5", new Vector3(2.4f, 1.8f, 6));
+		InfRcaer_TrafficVeh van = Vehicle("TrafficVehs8", new Vector3(2.4f, 1.8f, 6));
 		van.isVan = true;
 		SphereCollider reach = van.gameObject.AddComponent<SphereCollider>();
 		reach.radius = 10;
@@ -64,7 +63,7 @@ public static partial class SceneHighway1
 		VanThief thief = B.Obj<VanThief>("VanThief", van.transform);
 		thief.gameObject.AddComponent<Animation>();
 		thief.transform.localPosition = new Vector3(0, 2.8f, -2);
-		B.Box(thief.gameObject, Vector3.zero, new Vector3(9, 1.6f, 1.5f));
+		B.Box(thief.gameObject, Vector3.zero, new Vector3(14, 1.6f, 1.5f));
 		thief.ThrowPoint = B.Obj("ThrowPoint", thief.transform);
 		thief.ThrowPoint.transform.localPosition = new Vector3(0, 0, -1.5f);
 		thief.prefabBlood = B.Obj("prefabBlood", thief.transform, null, false);

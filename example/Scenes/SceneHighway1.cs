@@ -125,8 +125,7 @@ public static partial class SceneHighway1
 
 	static void World(InfRacer_GameManager gm)
 	{
-		gm.LanePoints = new[] { -3.6f, -1.2f, 1.2f, 3.6f };
-		gm.initPos = new Vector3(-1.2f, 0, 0);
+		gm.LanePoints = new[] { -5.25f, -1.75f, 1.75f, 5.25f };
 		gm.initRot = Quaternion.identity;
 		gm.RearCam = B.Obj<Camera>("RearCam").gameObject;
 		gm.RearCam.AddComponent<SmoothFollow>();
