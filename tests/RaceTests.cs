@@ -1,6 +1,6 @@
 // The race (SceneLoading, SceneHighway1): jobs J14-J18 through the player, then the rules they rest on.
-// The bike starts between the two middle lanes, out of the traffic's way; tests steer it into a lane
-// to crash. Some tests re-seed Random for a run with the traffic they need (thieves, the van).
+// The bike starts between the two middle lanes, out of the cars' way; tests steer it into a lane to
+// crash, and re-seed Random for a run with the traffic they need (thieves, the van, the signal).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -10,17 +10,14 @@ using Xunit;
 
 public class RaceTests : PlayerTest
 {
-	public RaceTests()
-	{
-		PlatformChunk.isReady = false;
-	}
+	public RaceTests() { PlatformChunk.isReady = false; }
 
 	static InfRacer_GameManager Gm { get { return GameObject.Find("GameM").GetComponent<InfRacer_GameManager>(); } }
 	static InfRacer_Car4W Bike { get { return GameObject.FindGameObjectWithTag("Player").GetComponent<InfRacer_Car4W>(); } }
 	static string Text(string name) { return Find<Text>(name).text; }
 	static float Number(string name) { return float.Parse(Text(name).Split(' ')[0], System.Globalization.CultureInfo.InvariantCulture); }
 	static int Pref(string key) { return PlayerPrefs.GetInt(key); }
-	static void Seed(int seed) { UnityEngine.Random.InitState(int.Parse(Environment.GetEnvironmentVariable("SEED") ?? seed.ToString())); }
+	static bool Shown(params string[] names) { return names.All(n => n.StartsWith("!") ? !Active(n.Substring(1)) : Active(n)); }
 
 	/// <summary>Waits a tenth of a second at a time until the condition holds; defending, hits or kicks
 	/// an attacking thief and shoots a van's thief close ahead, as a player does.</summary>
@@ -29,7 +26,7 @@ public class RaceTests : PlayerTest
 		for (float t = 0; t < seconds && !done(); t += 0.1f)
 		{
 			Do("wait 0.1");
-			if (!defend || !Active("PanelGame")) continue;
+			if (!defend || !Active("PanelGame") || !Bike.FullBody.activeSelf) continue;
 			if (Bike.GetLeftAttacker() && !Bike.IsLeftAttackPointFree()) Do("click GameM OnHitButtonPressed");
 			if (Bike.GetRightAttacker() && !Bike.IsRightAttackPointFree()) Do("click GameM OnKickButtonPressed");
 			if (UnityEngine.Object.FindObjectsOfType<VanThief>().Any(v => !v.isDead && v.transform.position.z > 5 && v.transform.position.z < 22))
@@ -38,7 +35,6 @@ public class RaceTests : PlayerTest
 		Assert.True(done(), "still waiting after " + seconds + " s");
 	}
 
-	/// <summary>Touch controls, then into the lane on the left (where traffic runs into the bike).</summary>
 	static void SteerIntoLane()
 	{
 		Do("wait 2.6", "click GameM SetPlayerControl 2", "press ButtonLeft", "wait 0.34", "release ButtonLeft");
@@ -54,8 +50,7 @@ public class RaceTests : PlayerTest
 	{
 		SeedGarage(challenge, dir, veh, stage, weather);
 		Do("load SceneLoading", "wait 3");
-		Assert.Equal("SceneHighway1", Engine.sceneName);
-		Assert.True(Active("PanelBlack"));
+		Assert.True(Engine.sceneName == "SceneHighway1" && Active("PanelBlack"));
 		Do("wait 3");
 		Assert.False(Active("PanelBlack"));
 		Assert.Equal(veh, GameObject.FindGameObjectWithTag("Player").GetComponent<MyVehicleProp>().vehId);
@@ -63,7 +58,7 @@ public class RaceTests : PlayerTest
 		Assert.Equal("weatherMaterials" + (weather - 1), RenderSettings.skybox.name);
 		Assert.Equal(weather == 4, Active("rainParticle"));
 		Assert.Equal(challenge == 2, Active("labelGameTimer"));
-		Assert.Equal(challenge != 3, Active("labelScore") && Active("labelCloseCalls"));
+		Assert.Equal(challenge != 3, Shown("labelScore", "labelCloseCalls"));
 		Assert.Equal(challenge == 4, Active("Signal"));
 		Assert.True(Number("labelSpeed") > 0 && Number("labelDist") > 0);
 		if (challenge == 2) Assert.InRange(Number("labelGameTimer"), 80, 89.9f);
@@ -74,15 +69,13 @@ public class RaceTests : PlayerTest
 	{
 		SeedGarage(1, 2);
 		Do("load SceneHighway1", "wait 1.5", "click GameM SetPlayerControl 2");
-		Assert.True(Active("PanelTouch") && !Active("PanelTilt"));
-		Assert.Equal(Color.green, Gm.controlButtons[1].image.color);
+		Assert.True(Shown("PanelTouch", "!PanelTilt") && Gm.controlButtons[1].image.color == Color.green);
 		Do("click GameM ChangeCam");
-		Assert.True(Active("TopCam") && !Active("DriverCam"));
+		Assert.True(Shown("TopCam", "!DriverCam"));
 		Do("click GameM ChangeCam");
-		Assert.True(Active("DriverCam") && !Active("TopCam"));
-		Do("click GameM ChangeCam");
-		Assert.True(Active("RearCam") && !Active("DriverCam"));
-		Do("click GameM OnHornApplied");
+		Assert.True(Shown("DriverCam", "!TopCam"));
+		Do("click GameM ChangeCam", "click GameM OnHornApplied");
+		Assert.True(Shown("RearCam", "!DriverCam"));
 		Assert.Equal("hornClip0", Gm.PlayerVFXObj.GetComponents<AudioSource>()[1].lastOneShot.name);
 		float speed = Number("labelSpeed"), score = Number("labelScore"), dist = Number("labelDist");
 		Do("click GameM OnPauseClicked", "wait 1");
@@ -103,29 +96,190 @@ public class RaceTests : PlayerTest
 		Assert.True(Number("labelSpeed") > speed && Bike.transform.position.x > 1);
 	}
 
-	[Fact]
-	public void J15_RoadChunksAreLaidAgainAhead()
-	{
-		SeedGarage(1);
-		Do("load SceneHighway1", "wait 1.5");
-		GameObject first = GameObject.FindGameObjectsWithTag("envi")[0];
-		WaitUntil(() => !first, 15, true);
-		Assert.Equal(3, GameObject.FindGameObjectsWithTag("envi").Length);
-		Assert.Contains(GameObject.FindGameObjectsWithTag("envi"), c => c.transform.position.z > 436);
-	}
-
 	[Theory]
 	[InlineData("OnRestartClicked", "SceneLoading")]
 	[InlineData("OnMenuButtonClicked", "SceneLoadingGarage")]
 	[InlineData("OnHomeClicked", "SceneHome")]
 	public void J15_PauseMenuLeavesTheRace(string button, string scene)
 	{
-		// the home helper's SceneLoadingGarage may not be merged yet
-		if (!Engine.HasScene(scene)) Engine.RegisterScene(scene, () => { });
+		if (!Engine.HasScene(scene)) Engine.RegisterScene(scene, () => { }); // the home helper's, until merged
 		SeedGarage(1);
 		Do("load SceneHighway1", "wait 1", "click GameM OnPauseClicked", "click GameM " + button);
-		Assert.Equal(scene, Engine.sceneName);
-		Assert.Equal(1, Time.timeScale);
+		Assert.True(Engine.sceneName == scene && Time.timeScale == 1);
+	}
+
+	[Fact]
+	public void J16_TrafficAndRoadEvents()
+	{
+		SeedGarage(1, 2);
+		Do("load SceneHighway1", "press ButtonBrake", "wait 3");
+		Assert.Empty(GameObject.FindGameObjectsWithTag("traffic_veh")); // too slow for traffic
+		GameObject chunk = GameObject.FindGameObjectsWithTag("envi")[0];
+		Transform obstacle = GameObject.Find("Obstacle").transform;
+		float z = obstacle.position.z;
+		Do("release ButtonBrake", "press ButtonAccel", "wait 2", "release ButtonAccel");
+		Assert.True(obstacle.position.z < z - 20);
+		Func<Transform> car = () => GameObject.FindGameObjectsWithTag("traffic_veh").Select(t => t.transform).FirstOrDefault(t => t.GetComponentInChildren<CloseCallsDetector>());
+		WaitUntil(() => car(), 3);
+		Transform first = car();
+		z = first.position.z;
+		Do("wait 0.5");
+		Assert.True(first.position.z < z);
+		WaitUntil(() => { if (first) z = first.position.z; return !first; }, 20, true);
+		Assert.True(z < -15 && !obstacle); // removed behind the bike
+		WaitUntil(() => Gm.labelCloseCalls.text != "", 20, true);
+		Assert.True(Text("labelCloseCalls").EndsWith(" Xp") && Number("labelCloseCalls") > 0);
+		Assert.Same(Gm.closeCallsClip, Gm.PlayerVFXObj.GetComponents<AudioSource>()[4].lastOneShot);
+		WaitUntil(() => Active("EnableObjs0") && GameObject.Find("EnableObjs0").GetComponent<Animation>().playing == "run", 20, true);
+		WaitUntil(() => GameObject.Find("EnemyVeh").GetComponent<Animation>().playing == "door_open", 20, true);
+		WaitUntil(() => !chunk, 10, true);
+		Assert.Equal(3, GameObject.FindGameObjectsWithTag("envi").Count(c => c.transform.position.z > -436));
+	}
+
+	[Theory]
+	[InlineData(98, 0)]
+	[InlineData(99, 1)]
+	[InlineData(499, 2)]
+	[InlineData(999, 3)]
+	[InlineData(4999, 4)]
+	public void CloseCallAchievements(int before, int achievement)
+	{
+		SeedGarage(1, 2);
+		PlayerPrefs.SetInt(GameData.PREFS_TOPCLOSECALLS_OVERALLRACE, before);
+		for (int i = 1; i < achievement; i++) PlayerPrefs.SetInt("PREFS_ACH_CC" + i, 1);
+		Do("load SceneHighway1");
+		WaitUntil(() => Pref(GameData.PREFS_TOPCLOSECALLS_OVERALLRACE) == before + 1, 20, true);
+		Assert.Equal(achievement > 0, Logged("Achievement unlocked: YOUR_ACHIEVEMENT_ID_CC" + achievement));
+		for (int i = 1; i <= 4; i++) Assert.Equal(i <= achievement ? 1 : 0, Pref("PREFS_ACH_CC" + i));
+	}
+
+	[Theory]
+	[InlineData(1, false)]
+	[InlineData(2, true)]
+	public void RedSignalCrossedInZombieAttackIsAViolation(int seed, bool red)
+	{
+		SeedGarage(4);
+		UnityEngine.Random.InitState(seed);
+		Do("load SceneHighway1", "wait 1.5");
+		Transform chunk = GameObject.Find("Signal").transform.parent;
+		WaitUntil(() => Active("PopupInfoPanel"), 10, true);
+		Assert.True(Active("UISignalRed") == red && Gm.PopupInfoPanel.sprite == (red ? Gm.spriteStop : Gm.spriteGo));
+		WaitUntil(() => chunk.position.z < -205, 5, true);
+		Do("wait 0.1");
+		Assert.Equal(red, Gm.PopupInfoPanel.sprite == Gm.spriteTrafficViolated);
+	}
+
+	[Fact]
+	public void J17_CrashContinueAndResults()
+	{
+		MyVehicleProp bike = Resources.LoadAll<GameObject>("MyBikes").Select(b => b.GetComponent<MyVehicleProp>()).First(p => p.lives > 1);
+		SeedGarage(1, 1, bike.vehId);
+		PlayerPrefs.SetInt("PREFS_TOT_REWARDCOINS", 5);
+		Do("load SceneHighway1");
+		SteerIntoLane();
+		WaitUntil(() => Bike.health < bike.lives, 20, true);
+		WaitUntil(() => !Bike.FullBody.activeSelf, 0.3f); // blinks
+		Assert.True(Active("PanelGame") && Number("labelSpeed") < 30);
+		Do("press ButtonAccel");
+		WaitUntil(() => Active("PanelContinue"), 30, true);
+		Assert.True(Text("neededRewardCoins") == "USE 2 COINS" && Shown("ButtonWatchVideo", "!PanelGame"));
+		Do("click GameM ContinueGame");
+		Assert.True(Pref("PREFS_TOT_REWARDCOINS") == 3 && Shown("!PanelContinue", "PanelGame") && Bike.health == bike.lives);
+		WaitUntil(() => Active("PanelContinue"), 40, true);
+		Assert.Equal("USE 4 COINS", Text("neededRewardCoins"));
+		Do("click GameM ContinueGame");
+		Assert.True(Active("PanelInApp") && Pref("PREFS_TOT_REWARDCOINS") == 3);
+		Do("click GameM ClosePanelInApp", "click GameM WatchVideoToContinueClicked");
+		Assert.True(Shown("!PanelContinue", "PanelGame") && Logged("[Ads] Video ad shown"));
+		WaitUntil(() => Active("PanelResult"), 60, true);
+		int score = (int)Number("labelResScore");
+		WaitUntil(() => Text("labelResCoinsEarned") == Pref("PREFS_TOT_COINS").ToString(), 3);
+		int coins = Pref("PREFS_TOT_COINS");
+		Assert.InRange(coins, score * 1.5f - 1, score * 1.5f + 1);
+		Assert.True(Text("labelResTotCoins") == coins.ToString() && Text("labelResHighScore") == "Hi-Score: " + score);
+		Assert.True(Logged("Score " + score + " submitted to leaderboard YOUR_LEADERBOARD_ID_TOPSCORE_SINGLE"));
+		Assert.True(Number("labelResDist") > 0 && Text("labelResCloseCalls") != "");
+		Do("wait 0.2", "click GameM DoubleCash");
+		Assert.True(Text("labelResCoinsEarned") == (2 * coins).ToString() && Pref("PREFS_TOT_COINS") == 2 * coins && !Active("buttonDoubleCash"));
+	}
+
+	[Theory]
+	[InlineData(1, 100000, "ENDLESS")]
+	[InlineData(2, 0, "TIMER")]
+	public void CoinsAndHiScoreAtGameOver(int challenge, int hiScore, string board)
+	{
+		SeedGarage(challenge);
+		PlayerPrefs.SetInt("PREFS_TOT_COINS", 1000);
+		PlayerPrefs.SetInt("PREFS_PLAYER_HISCORE_" + board, hiScore);
+		Do("load SceneHighway1");
+		SteerIntoLane();
+		WaitUntil(() => Active("PanelResult"), 60, true);
+		int score = (int)Number("labelResScore"), best = Math.Max(score, hiScore);
+		Assert.InRange(Pref("PREFS_TOT_COINS") - 1000, score * 1.5f - 1, score * 1.5f + 1);
+		Assert.True(Pref("PREFS_PLAYER_HISCORE_" + board) == best && Text("labelResHighScore") == "Hi-Score: " + best);
+		Assert.Equal(score > hiScore, Active("highScoreBatch"));
+		Assert.True(Logged("Score " + hiScore + " submitted to leaderboard YOUR_LEADERBOARD_ID_" + board));
+	}
+
+	[Fact]
+	public void TimerModeEndsWhenTimeRunsOut()
+	{
+		SeedGarage(2);
+		Do("load SceneHighway1", "press ButtonBrake", "wait 80");
+		Assert.InRange(Number("labelGameTimer"), 5, 15);
+		WaitUntil(() => Active("PanelResult"), 30);
+		Assert.True(Bike.health == 1 && Pref("PREFS_PLAYER_HISCORE_TIMER") > 0);
+	}
+
+	[Fact]
+	public void FreeRideRespawnsInsteadOfEnding()
+	{
+		SeedGarage(3);
+		Do("load SceneHighway1");
+		SteerIntoLane();
+		WaitUntil(() => Bike.health <= 0, 40, true);
+		WaitUntil(() => !Bike.FullBody.activeSelf, 0.3f);
+		Do("wait 5");
+		Assert.True(Shown("PanelGame", "!PanelContinue", "!PanelResult") && Number("labelSpeed") < 60);
+	}
+
+	[Fact]
+	public void J18_VanThiefShotAndHelicopterHealth()
+	{
+		SeedGarage(1, 2);
+		UnityEngine.Random.InitState(7);
+		Do("load SceneHighway1", "wait 1");
+		WaitUntil(() => !Bike.IsMiddleAttackPointFree(), 30);
+		Transform van = Bike.GetMiddleAttacker().transform;
+		WaitUntil(() => Gm.pbDriverHealth.value <= 0.5f && Math.Abs(van.position.z - 12) < 0.5f, 8); // a barrel hit
+		Do("click GameM ChangeToDriverCam");
+		Assert.True(Shown("buttonShoot", "crossHair", "DriverCam", "!buttonHit") && GameObject.Find("esfx").GetComponent<AudioSource>().isPlaying);
+		Do("click GameM OnShootButtonPressed");
+		Assert.True(Text("labelCashEarned") == "500" && Shown("buttonHit", "RearCam", "!buttonShoot") && Bike.IsMiddleAttackPointFree());
+		WaitUntil(() => !van, 1);
+		Do("press ButtonBrake"); // slow, so no more traffic while the police helicopter comes with health
+		WaitUntil(() => Gm.pbDriverHealth.value == 1, 90);
+	}
+
+	[Theory]
+	[InlineData(1, true)]
+	[InlineData(2, false)]
+	public void ThiefKilledByHitOrKick(int seed, bool left)
+	{
+		SeedGarage(1, 2);
+		UnityEngine.Random.InitState(seed);
+		Do("load SceneHighway1", "wait 1");
+		WaitUntil(() => !Bike.IsLeftAttackPointFree() || !Bike.IsRightAttackPointFree(), 30);
+		Assert.Equal(left, !Bike.IsLeftAttackPointFree());
+		GameObject thief = left ? Bike.GetLeftAttacker() : Bike.GetRightAttacker();
+		WaitUntil(() => Gm.pbDriverHealth.value < 1, 2);
+		string blow = "click GameM " + (left ? "OnHitButtonPressed" : "OnKickButtonPressed");
+		for (int i = 0; i < 9; i++) Do(blow);
+		Assert.Equal("", Gm.labelCashEarned.text);
+		Do(blow);
+		Assert.True(Text("labelCashEarned") == "100" && Text("labelThievesKilled") == "1" && Pref("PREFS_TOTAL_ARRESTS_SO_FAR") == 1);
+		Assert.True(Bike.IsLeftAttackPointFree() && Bike.IsRightAttackPointFree());
+		WaitUntil(() => !thief, 2);
 	}
 
 	/// <summary>The garage's prefs for a race: its own LoadVehData (on a bare GarageManager), then the choices its panels save.</summary>
@@ -133,19 +287,16 @@ public class RaceTests : PlayerTest
 	{
 		GameObject g = new GameObject("GarageM");
 		g.SetActive(false);
-		GarageManager garage = g.AddComponent<GarageManager>();
-		typeof(GarageManager).GetMethod("LoadVehData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(garage, null);
+		typeof(GarageManager).GetMethod("LoadVehData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g.AddComponent<GarageManager>(), null);
 		UnityEngine.Object.DestroyImmediate(g);
 		PlayerPrefs.SetInt("PREFS_CUR_VEHID", veh);
 		PlayerPrefs.SetInt("PREFS_CUR_ENVIID", stage);
 		PlayerPrefs.SetInt("PREFS_CUR_INF_CHALLENGETYPE", challenge);
-		int[] weathers = PlayerPrefsX.GetIntArray(GameData.PREFS_ENVI_CUR_WEATHER);
+		int[] weathers = PlayerPrefsX.GetIntArray(GameData.PREFS_ENVI_CUR_WEATHER), dirs = PlayerPrefsX.GetIntArray(GameData.PREFS_CHAL_CUR_DIR);
 		weathers[stage - 1] = weather;
-		PlayerPrefsX.SetIntArray(GameData.PREFS_ENVI_CUR_WEATHER, weathers);
-		int[] dirs = PlayerPrefsX.GetIntArray(GameData.PREFS_CHAL_CUR_DIR);
-		// until the garage's GameData mend (an entry for each of the four challenges) lands
-		if (dirs.Length < challenge) Array.Resize(ref dirs, challenge);
+		if (dirs.Length < challenge) Array.Resize(ref dirs, challenge); // until the garage's GameData mend (four challenges) lands
 		dirs[challenge - 1] = dir;
+		PlayerPrefsX.SetIntArray(GameData.PREFS_ENVI_CUR_WEATHER, weathers);
 		PlayerPrefsX.SetIntArray(GameData.PREFS_CHAL_CUR_DIR, dirs);
 	}
 }

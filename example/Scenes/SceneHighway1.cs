@@ -1,7 +1,7 @@
 // SceneHighway1: the race. InfRacer_GameManager (GameM) with its HUD, controls, pause, continue,
 // in-app and result panels, cameras, weather, player sounds and traffic prefabs; PlatformManager
 // laying the road chunks, ExtraSFXManager (esfx), the police helicopter with its health drop, the
-// stage badge (SetUIBasedOnMode) and the level intro animation.
+// stage badge (SetUIBasedOnMode), the level intro animation and GameData (static settings only).
 using UnityEngine;
 using UnityEngine.UI;
 using VacuumShaders.CurvedWorld;
@@ -166,6 +166,7 @@ public static partial class SceneHighway1
 			health.powerupParticles = Engine.Template(() => B.Obj("powerupParticles"));
 			return health.gameObject;
 		});
+		B.Obj<GameData>("GameData");
 		PlayLevelIntroAnim intro = B.Obj<PlayLevelIntroAnim>("PlayLevelIntroAnim");
 		intro.gameObject.AddComponent<Animation>();
 		intro.animName = "LevelIntro";
