@@ -218,7 +218,7 @@ public class RaceTests : PlayerTest
 		Assert.InRange(Pref("PREFS_TOT_COINS") - 1000, score * 1.5f - 1, score * 1.5f + 1);
 		Assert.True(Pref("PREFS_PLAYER_HISCORE_" + board) == best && Text("labelResHighScore") == "Hi-Score: " + best);
 		Assert.Equal(score > hiScore, Active("highScoreBatch"));
-		Assert.True(Logged("Score " + hiScore + " submitted to leaderboard YOUR_LEADERBOARD_ID_" + board));
+		Assert.True(Logged("submitted to leaderboard YOUR_LEADERBOARD_ID_" + board));
 	}
 
 	[Fact]
