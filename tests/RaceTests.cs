@@ -177,9 +177,10 @@ public class RaceTests : PlayerTest
 		PlayerPrefs.SetInt("PREFS_TOT_REWARDCOINS", 5);
 		Do("load SceneHighway1");
 		SteerIntoLane();
+		float speed = Number("labelSpeed");
 		WaitUntil(() => Bike.health < bike.lives, 20, true);
 		WaitUntil(() => !Bike.FullBody.activeSelf, 0.3f); // blinks
-		Assert.True(Active("PanelGame") && Number("labelSpeed") < 30);
+		Assert.True(Active("PanelGame") && Number("labelSpeed") < speed / 2);
 		Do("press ButtonAccel");
 		WaitUntil(() => Active("PanelContinue"), 30, true);
 		Assert.True(Text("neededRewardCoins") == "USE 2 COINS" && Shown("ButtonWatchVideo", "!PanelGame"));
@@ -237,10 +238,11 @@ public class RaceTests : PlayerTest
 		SeedGarage(3);
 		Do("load SceneHighway1");
 		SteerIntoLane();
+		float speed = Number("labelSpeed");
 		WaitUntil(() => Bike.health <= 0, 40, true);
 		WaitUntil(() => !Bike.FullBody.activeSelf, 0.3f);
 		Do("wait 5");
-		Assert.True(Shown("PanelGame", "!PanelContinue", "!PanelResult") && Number("labelSpeed") < 60);
+		Assert.True(Shown("PanelGame", "!PanelContinue", "!PanelResult") && Number("labelSpeed") < speed / 2);
 	}
 
 	[Fact]
