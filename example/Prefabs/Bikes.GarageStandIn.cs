@@ -8,7 +8,6 @@ public static partial class Bikes
 	static partial void GarageParts(GameObject bike, int id)
 	{
 		MyVehicleProp prop = bike.AddComponent<MyVehicleProp>();
-		prop.vehName = "Bike " + id;
 		prop.vehId = id;
 		prop.isUnlocked = id == 1;
 		prop.maxSpeed = 4 + id;
@@ -20,7 +19,6 @@ public static partial class Bikes
 		for (int i = 0; i < 5; i++) prop.vehTextures[i] = B.Texture("vehTextures" + i);
 		prop.hornObjs = B.Objs("hornObjs", 2, bike.transform);
 		prop.HideInGame = B.Objs("HideInGame", 1, bike.transform);
-		prop.HideInGarage = new GameObject[0];
 		bike.AddComponent<InfRacer_Car4W>();
 		bike.AddComponent<Rigidbody>();
 		B.Box(bike, new Vector3(0, 0.6f, 0), new Vector3(0.8f, 1.2f, 2));
