@@ -26,15 +26,6 @@ public class GarageTests : PlayerTest
 		if (extra > 0) G("UpdateCoins " + extra);
 	}
 
-	/// <summary>Asserts a load of a scene another branch builds was asked for: while it is missing
-	/// here, by its "unknown scene" error, which is then dropped.</summary>
-	static void AssertAsked(string scene)
-	{
-		bool known = Engine.HasScene(scene);
-		Assert.True(Logged(known ? "[scene] " + scene : "[error] Scene '" + scene + "' couldn't be loaded"));
-		if (!known) Engine.errorCount--;
-	}
-
 	[Fact]
 	public void J7_FirstEntryIntroCoinsScoresAndName()
 	{
@@ -143,7 +134,7 @@ public class GarageTests : PlayerTest
 		Do("key Escape");
 		Shown("PanelEnviSel", "!PanelGameMode");
 		G("OnEnviNextClicked");
-		AssertAsked("SceneLoading");
+		Assert.True(Logged("[scene] SceneLoading"));
 	}
 
 	[Fact]
@@ -160,7 +151,7 @@ public class GarageTests : PlayerTest
 		Assert.Equal("ZOMBIE ATTACK", Texts("textChallengeName"));
 		G("OnChallengesBackClicked", "LoadPrevVeh", "LoadGameLevel");
 		Assert.Equal(5, Pref("PREFS_CUR_VEHID"));
-		AssertAsked("SceneLoading");
+		Assert.True(Logged("[scene] SceneLoading"));
 	}
 
 	[Fact]
@@ -240,6 +231,6 @@ public class GarageTests : PlayerTest
 		Shown("!EnviLocks3", "!PanelUnlockPopup");
 		Do("click ChallengesManager LoadChallenge 4");
 		Assert.Equal(4, Pref("PREFS_SEL_CHALLENGE"));
-		AssertAsked("SceneLoadingChallenge");
+		Assert.True(Logged("[scene] SceneLoadingChallenge"));
 	}
 }

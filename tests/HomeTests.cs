@@ -50,14 +50,7 @@ public class HomeTests : PlayerTest, IDisposable
 		Assert.Equal(2, Count(TopBanner));
 		Do("wait 0.02");
 		Assert.True(Audio("bgm").isPlaying && Audio("bgm").loop && Audio("bgm").clip.name == "GameintroLoopClip");
-		if (Engine.HasScene("SceneGarage")) Assert.Equal("SceneGarage", Engine.sceneName);
-		else
-		{
-			// Until the garage scene lands, its request is the one expected error.
-			Assert.Equal(1, Engine.errorCount);
-			Assert.True(Logged("[error] Scene 'SceneGarage' couldn't be loaded"));
-			Engine.errorCount = 0;
-		}
+		Assert.Equal("SceneGarage", Engine.sceneName);
 	}
 
 	[Fact]

@@ -3,7 +3,6 @@
 // crash, and re-seed Random for a run with the traffic they need (thieves, the van, the signal).
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -102,7 +101,6 @@ public class RaceTests : PlayerTest
 	[InlineData("OnHomeClicked", "SceneHome")]
 	public void J15_PauseMenuLeavesTheRace(string button, string scene)
 	{
-		if (!Engine.HasScene(scene)) Engine.RegisterScene(scene, () => { }); // the home helper's, until merged
 		SeedGarage(1);
 		Do("load SceneHighway1", "wait 1", "click GameM OnPauseClicked", "click GameM " + button);
 		Assert.True(Engine.sceneName == scene && Time.timeScale == 1);
@@ -172,6 +170,7 @@ public class RaceTests : PlayerTest
 	[Fact]
 	public void J17_CrashContinueAndResults()
 	{
+		UnityEngine.Random.InitState(2);
 		MyVehicleProp bike = Resources.LoadAll<GameObject>("MyBikes").Select(b => b.GetComponent<MyVehicleProp>()).First(p => p.lives > 1);
 		SeedGarage(1, 1, bike.vehId);
 		PlayerPrefs.SetInt("PREFS_TOT_REWARDCOINS", 5);
@@ -264,7 +263,7 @@ public class RaceTests : PlayerTest
 	}
 
 	[Theory]
-	[InlineData(1, true)]
+	[InlineData(17, true)]
 	[InlineData(2, false)]
 	public void ThiefKilledByHitOrKick(int seed, bool left)
 	{
@@ -284,19 +283,15 @@ public class RaceTests : PlayerTest
 		WaitUntil(() => !thief, 2);
 	}
 
-	/// <summary>The garage's prefs for a race: its own LoadVehData (on a bare GarageManager), then the choices its panels save.</summary>
+	/// <summary>The garage's prefs for a race: a first garage entry fills them, then the choices its panels save.</summary>
 	internal static void SeedGarage(int challenge, int dir = 1, int veh = 1, int stage = 1, int weather = 1)
 	{
-		GameObject g = new GameObject("GarageM");
-		g.SetActive(false);
-		typeof(GarageManager).GetMethod("LoadVehData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g.AddComponent<GarageManager>(), null);
-		UnityEngine.Object.DestroyImmediate(g);
+		Do("load SceneGarage");
 		PlayerPrefs.SetInt("PREFS_CUR_VEHID", veh);
 		PlayerPrefs.SetInt("PREFS_CUR_ENVIID", stage);
 		PlayerPrefs.SetInt("PREFS_CUR_INF_CHALLENGETYPE", challenge);
 		int[] weathers = PlayerPrefsX.GetIntArray(GameData.PREFS_ENVI_CUR_WEATHER), dirs = PlayerPrefsX.GetIntArray(GameData.PREFS_CHAL_CUR_DIR);
 		weathers[stage - 1] = weather;
-		if (dirs.Length < challenge) Array.Resize(ref dirs, challenge); // until the garage's GameData mend (four challenges) lands
 		dirs[challenge - 1] = dir;
 		PlayerPrefsX.SetIntArray(GameData.PREFS_ENVI_CUR_WEATHER, weathers);
 		PlayerPrefsX.SetIntArray(GameData.PREFS_CHAL_CUR_DIR, dirs);

@@ -39,6 +39,6 @@ public static partial class Bikes
 		prop.shadow = B.Obj("shadow", bike.transform);
 		bike.AddComponent<InfRacer_Car4W>();
 		bike.AddComponent<Rigidbody>();
-		bike.AddComponent<BoxCollider>();
+		B.Box(bike, new Vector3(0, 0.6f, 0), new Vector3(0.8f, 1.2f, 2));
 	}
 }

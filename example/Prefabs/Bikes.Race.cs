@@ -7,10 +7,8 @@ public static partial class Bikes
 	static partial void RaceParts(GameObject bike, int id)
 	{
 		Transform t = bike.transform;
-		MyVehicleProp prop = bike.GetComponent<MyVehicleProp>() ?? bike.AddComponent<MyVehicleProp>();
-		InfRacer_Car4W car = bike.GetComponent<InfRacer_Car4W>() ?? bike.AddComponent<InfRacer_Car4W>();
-		if (bike.GetComponent<Rigidbody>() == null) bike.AddComponent<Rigidbody>();
-		if (bike.GetComponent<BoxCollider>() == null) B.Box(bike, new Vector3(0, 0.6f, 0), new Vector3(0.8f, 1.2f, 2));
+		MyVehicleProp prop = bike.GetComponent<MyVehicleProp>();
+		InfRacer_Car4W car = bike.GetComponent<InfRacer_Car4W>();
 		B.Obj("LT", t).transform.localPosition = new Vector3(-1.5f, 0, 0);
 		B.Obj("RT", t).transform.localPosition = new Vector3(1.5f, 0, 0);
 		B.Obj("MT", t).transform.localPosition = new Vector3(0, 0, 12);
@@ -36,14 +34,15 @@ public static partial class Bikes
 		prop.colCam = B.Obj("colCam", t, null, false);
 		prop.colCam.AddComponent<Camera>();
 		prop.colCam.AddComponent<Animation>();
-		if (prop.HeadLightProjector == null) prop.HeadLightProjector = B.Obj("HeadLightProjector", t, null, false);
+		prop.HeadLightProjector = B.Obj("HeadLightProjector", t, null, false);
 
 		car.LSkidEmitter = B.Obj("LSkidEmitter", t, null, false);
 		car.RSkidEmitter = B.Obj("RSkidEmitter", t, null, false);
 		car.LSparkEmitter = B.Obj("LSparkEmitter", t, null, false);
 		car.RSparkEmitter = B.Obj("RSparkEmitter", t, null, false);
 		car.CollisionSpark = Engine.Template(() => B.Obj<SparkAutoDestroy>("CollisionSpark").gameObject);
-		SkidMovement skids = B.Obj<SkidMovement>("SkidMovement", t);
+		// The skid marks follow the race only: the garage hides them before they start.
+		SkidMovement skids = B.Obj<SkidMovement>("SkidMovement", prop.HideInGarage[0].transform);
 		skids.transform.localPosition = new Vector3(0, 0, -0.9f);
 		skids.SkidMarks = Engine.Template(() => B.Obj<Skid>("SkidMarks").gameObject);
 	}
