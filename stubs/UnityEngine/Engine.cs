@@ -428,7 +428,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != null && !engineBases.Contains(t); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
+					bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), false);
 					if (stub || serialized) f.SetValue(to, CopyValue(f.GetValue(from), map, stub));
 				}
 		}
@@ -452,7 +452,7 @@ namespace UnityEngine
 				foreach (object o in l) n.Add(CopyValue(o, map, stub));
 				return n;
 			}
-			if (!stub && (t.IsValueType || t.IsSerializable) && !t.Namespace.StartsWith("System"))
+			if (!stub && (t.IsValueType || t.IsDefined(typeof(SerializableAttribute), false)) && !t.Namespace.StartsWith("System"))
 			{
 				object n = t.IsValueType ? v : Activator.CreateInstance(t, true);
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
