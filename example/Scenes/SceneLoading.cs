@@ -5,10 +5,6 @@ public static class SceneLoading
 {
 	public static void Build()
 	{
-		GameObject panel = B.Panel("PanelLoading", B.Obj<Canvas>("Canvas").transform, true);
-		panel.AddComponent<CanvasGroup>();
-		AlphaScript alpha = panel.AddComponent<AlphaScript>();
-		alpha.LevelName = "SceneHighway1";
-		alpha.isLoadScene = true;
+		B.Fade("PanelLoading", "SceneHighway1");
 	}
 }

@@ -8,11 +8,7 @@ public static class SceneLoadingChallenge
 {
 	public static void Build()
 	{
-		GameObject loading = B.Panel("PanelLoading", B.Obj<Canvas>("Canvas").transform, true);
-		loading.AddComponent<CanvasGroup>();
-		AlphaScript alpha = loading.AddComponent<AlphaScript>();
-		alpha.LevelName = "SceneSimulation";
-		alpha.isLoadScene = true;
+		B.Fade("PanelLoading", "SceneSimulation");
 	}
 }
 

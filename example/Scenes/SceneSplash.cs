@@ -5,12 +5,7 @@ public static class SceneSplash
 {
 	public static void Build()
 	{
-		Transform canvas = B.Obj<Canvas>("Canvas").transform;
-		GameObject splash = B.Panel("PanelSplash", canvas, true);
-		splash.AddComponent<CanvasGroup>();
-		AlphaScript alpha = splash.AddComponent<AlphaScript>();
-		alpha.LevelName = "SceneHome";
-		alpha.isLoadScene = true;
+		B.Fade("PanelSplash", "SceneHome");
 		B.Obj<GPGS_Init>("GPGS_Init");
 
 		BGMManager bgm = B.Obj<BGMManager>("bgm", null, "bgm");
