@@ -40,11 +40,11 @@ public class UtilitiesTests : PlayerTest
 	public void SparksRemoveThemselves()
 	{
 		Do("load SceneGuns");
-		new GameObject("spark").AddComponent<SparkAutoDestroy>();
+		Object.Instantiate(Resources.Load<InfRacer_Car4W>("MyBikes/MyBike1").CollisionSpark);
 		Do("wait 0.18");
-		Assert.True(Active("spark"));
+		Assert.True(Active("CollisionSpark(Clone)"));
 		Do("wait 0.06");
-		Assert.False(Active("spark"));
+		Assert.False(Active("CollisionSpark(Clone)"));
 	}
 
 	[Fact]
