@@ -56,21 +56,24 @@ public class BillingInventory
 	}
 }
 
-public class AndroidInAppPurchaseManager
+public class AndroidInAppPurchaseManager : SA.Common.Pattern.Singleton<AndroidInAppPurchaseManager>
 {
 	public static Action<BillingResult> ActionBillingSetupFinished;
 	public static Action<BillingResult> ActionRetrieveProducsFinished;
 	public static Action<BillingResult> ActionProductPurchased;
 
-	static AndroidInAppPurchaseManager client;
+	static AndroidInAppPurchaseManager ()
+	{
+		// A reset engine stands for a fresh start of the app: nothing subscribed then.
+		Engine.Resetting += delegate {
+			ActionBillingSetupFinished = null;
+			ActionRetrieveProducsFinished = null;
+			ActionProductPurchased = null;
+		};
+	}
 
 	public static AndroidInAppPurchaseManager Client {
-		get {
-			if (client == null) {
-				client = new AndroidInAppPurchaseManager ();
-			}
-			return client;
-		}
+		get { return Instance; }
 	}
 
 	public readonly BillingInventory Inventory = new BillingInventory ();

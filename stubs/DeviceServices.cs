@@ -66,6 +66,11 @@ public class AndroidNativeUtility : SA.Common.Pattern.Singleton<AndroidNativeUti
 {
 	public static Action<AN_PackageCheckResult> OnPackageCheckResult;
 
+	static AndroidNativeUtility ()
+	{
+		Engine.Resetting += delegate { OnPackageCheckResult = null; };
+	}
+
 	/// <summary>
 	/// No other app is installed: the result, raised at once, is never a success.
 	/// </summary>

@@ -6,19 +6,8 @@
 using System;
 using UnityEngine;
 
-public class RCC_Settings
+public class RCC_Settings : SA.Common.Pattern.Singleton<RCC_Settings>
 {
-	static RCC_Settings instance;
-
-	public static RCC_Settings Instance {
-		get {
-			if (instance == null) {
-				instance = new RCC_Settings ();
-			}
-			return instance;
-		}
-	}
-
 	public bool useAccelerometerForSteering;
 	public bool useSteeringWheelForSteering;
 }

@@ -11,10 +11,6 @@ public abstract class PlayerTest : IDisposable
 	protected PlayerTest()
 	{
 		Engine.output = null;
-		AndroidInAppPurchaseManager.ActionBillingSetupFinished = null;
-		AndroidInAppPurchaseManager.ActionRetrieveProducsFinished = null;
-		AndroidInAppPurchaseManager.ActionProductPurchased = null;
-		AndroidNativeUtility.OnPackageCheckResult = null;
 		Player.Start(null);
 		UnityEngine.Random.InitState(1);
 	}

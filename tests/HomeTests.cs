@@ -18,9 +18,6 @@ public class HomeTests : PlayerTest, IDisposable
 		prefsFile = Path.GetTempFileName();
 		File.WriteAllLines(prefsFile, Enumerable.Range(0, kv.Length / 2).Select(i => (kv[2 * i + 1] is int ? "i\t" : "f\t")
 			+ kv[2 * i] + "\t" + Convert.ToString(kv[2 * i + 1], CultureInfo.InvariantCulture)));
-		AndroidInAppPurchaseManager.ActionBillingSetupFinished = null;
-		AndroidInAppPurchaseManager.ActionRetrieveProducsFinished = null;
-		AndroidInAppPurchaseManager.ActionProductPurchased = null;
 		Player.Start(prefsFile);
 	}
 
