@@ -32,8 +32,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public string name;
-		public float speed = 1, time, length = 1, weight;
-		public bool enabled;
+		public float speed = 1, time;
 	}
 
 	public class Animation : Behaviour
@@ -69,13 +68,12 @@ namespace UnityEngine
 		public void Play(int hash, int layer) { state = hash.ToString(); }
 		public void CrossFade(string name, float duration) { state = name; }
 		public void CrossFade(int hash, float duration) { state = hash.ToString(); }
-		public void SetTrigger(string name) { state = name; }
 		public void SetBool(string name, bool value) { }
 	}
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, depth, nearClipPlane = 0.3f, farClipPlane = 1000;
+		public float fieldOfView = 60;
 		public static Camera main
 		{
 			get
@@ -98,7 +96,6 @@ namespace UnityEngine
 			if (Math.Abs(l.z) < 1e-6f) return new Vector3(0.5f, 0.5f, 0);
 			return new Vector3(0.5f + l.x / (l.z * Tan * Aspect) / 2, 0.5f + l.y / (l.z * Tan) / 2, l.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
 	}
 
 	public class Light : Behaviour
@@ -114,26 +111,20 @@ namespace UnityEngine
 	}
 
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
 	public class Sprite : Object { }
 
 	public class Material : Object
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Material() { }
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
-		public void SetTexture(string property, Texture texture) { mainTexture = texture; }
-		public void SetColor(string property, Color c) { color = c; }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material material;
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials;
 	}
+
 	public class MeshRenderer : Renderer { }
 
 	public class TextMesh : Component
@@ -148,7 +139,6 @@ namespace UnityEngine
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = true; }
 		public void Stop() { playing = false; }
-		public void Emit(int count) { }
 	}
 
 	public class Canvas : Behaviour

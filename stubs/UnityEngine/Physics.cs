@@ -86,9 +86,9 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public bool isKinematic, useGravity = true;
-		public float mass = 1, drag, angularDrag = 0.05f;
-		public Vector3 velocity, angularVelocity;
+		public bool isKinematic;
+		public float mass = 1;
+		public Vector3 velocity;
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
@@ -97,7 +97,6 @@ namespace UnityEngine
 				: mode == ForceMode.Impulse ? force / mass : force;
 		}
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
 	}
 
 	public struct RaycastHit
@@ -122,7 +121,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public GameObject gameObject { get { Rigidbody r = rigidbody; return r != null ? r.gameObject : collider.gameObject; } }
 		public Transform transform { get { return gameObject.transform; } }
-		public Vector3 relativeVelocity;
 	}
 
 	public static class Physics

@@ -16,9 +16,7 @@ namespace UnityEngine
 		public static float time { get { return scaledTime; } }
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime * timeScale : step; } }
 		public static float smoothDeltaTime { get { return step; } }
-		public static float unscaledDeltaTime { get { return 0.02f; } }
 		public static float fixedDeltaTime = 0.02f;
-		public static float realtimeSinceStartup { get { return Engine.frameCount * 0.02f; } }
 		public static int frameCount { get { return Engine.frameCount; } }
 		internal static void Advance() { step = 0.02f * timeScale; scaledTime += step; }
 		internal static void Reset() { scaledTime = 0; step = 0; timeScale = 1; inFixed = false; }
@@ -28,13 +26,9 @@ namespace UnityEngine
 	{
 		static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), release = new HashSet<KeyCode>();
 		public static Vector3 acceleration;
-		public static Vector3 mousePosition;
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
 		/// <summary>Host: the key goes down before the next frame (and stays held until Release).</summary>
 		public static void Press(KeyCode key) { if (held.Add(key)) down.Add(key); }
@@ -48,7 +42,7 @@ namespace UnityEngine
 			foreach (KeyCode k in release) Release(k);
 			release.Clear();
 		}
-		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); release.Clear(); acceleration = Vector3.zero; mousePosition = Vector3.zero; }
+		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); release.Clear(); acceleration = Vector3.zero; }
 	}
 
 	public static class SleepTimeout
@@ -66,7 +60,6 @@ namespace UnityEngine
 	{
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate = -1;
-		public static string loadedLevelName { get { return Engine.sceneName; } }
 		[Obsolete("use SceneManager.LoadScene")]
 		public static void LoadLevel(string name) { Engine.RequestScene(name, null); }
 		[Obsolete("use SceneManager.LoadSceneAsync")]
@@ -128,8 +121,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { prefs[key] = value; dirty = true; }
 		public static void SetFloat(string key, float value) { prefs[key] = value; dirty = true; }
 		public static void SetString(string key, string value) { prefs[key] = value; dirty = true; }
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { prefs.Remove(key); dirty = true; }
 		public static void DeleteAll() { prefs.Clear(); dirty = true; }
 	}
 

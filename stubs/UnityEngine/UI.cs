@@ -17,24 +17,16 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Image : Graphic
 	{
-		public Sprite sprite, overrideSprite;
-		public float fillAmount = 1;
-	}
-
-	public class RawImage : Graphic
-	{
-		public Texture texture;
+		public Sprite sprite;
 	}
 
 	public class Selectable : Behaviour, IRectComponent
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
 		public Image image { get { return GetComponent<Image>(); } set { } }
 	}
 
@@ -77,7 +69,7 @@ namespace UnityEngine.EventSystems
 
 	public class PointerEventData : BaseEventData
 	{
-		public Vector2 position, delta, pressPosition;
+		public Vector2 position, delta;
 		public int pointerId;
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 	}
