@@ -7,7 +7,6 @@ using Xunit;
 public class GarageTests : PlayerTest
 {
 	static int Coins { get { return PlayerPrefs.GetInt("PREFS_TOT_COINS"); } }
-	static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 	static int[] Ints(string key) { return PlayerPrefsX.GetIntArray(key); }
 	static string Prefs() { return string.Join(";", PlayerPrefs.All.Select(p => p.Key + "=" + p.Value)); }
 	/// <summary>The texts of the labels, joined by "|".</summary>

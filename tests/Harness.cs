@@ -24,6 +24,8 @@ public abstract class PlayerTest : IDisposable
 	protected static T Find<T>(string name) where T : Component { return Player.Target(name).GetComponent<T>(); }
 	protected static bool Active(string name) { return GameObject.Find(name) != null; }
 	protected static bool Logged(string text) { return Engine.log.Any(l => l.Contains(text)); }
+	protected static string Text(string name) { return Find<UnityEngine.UI.Text>(name).text; }
+	protected static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 
 	public void Dispose()
 	{

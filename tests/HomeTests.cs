@@ -29,7 +29,6 @@ public class HomeTests : PlayerTest, IDisposable
 
 	static int Count(string text) { return Engine.log.Count(l => l.Contains(text)); }
 	static AudioSource Audio(string name) { return Find<AudioSource>(name); }
-	static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 	static void OpenRedeem() { Find<HomeManager>("HomeManager").PanelRedeem.SetActive(true); }
 	const string TopBanner = "shown (UpperCenter, BANNER)";
 

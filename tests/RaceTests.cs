@@ -13,9 +13,7 @@ public class RaceTests : PlayerTest
 
 	static InfRacer_GameManager Gm { get { return GameObject.Find("GameM").GetComponent<InfRacer_GameManager>(); } }
 	static InfRacer_Car4W Bike { get { return GameObject.FindGameObjectWithTag("Player").GetComponent<InfRacer_Car4W>(); } }
-	static string Text(string name) { return Find<Text>(name).text; }
 	static float Number(string name) { return float.Parse(Text(name).Split(' ')[0], System.Globalization.CultureInfo.InvariantCulture); }
-	static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 	static bool Shown(params string[] names) { return names.All(n => n.StartsWith("!") ? !Active(n.Substring(1)) : Active(n)); }
 
 	/// <summary>Waits a tenth of a second at a time until the condition holds; defending, hits or kicks

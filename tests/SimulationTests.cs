@@ -12,7 +12,6 @@ public class SimulationTests : PlayerTest
 	static readonly string[] Leg = { "hold UpArrow", "wait 3", "unhold UpArrow", "hold DownArrow", "wait 1.5", "unhold DownArrow", "wait 2.5" };
 
 	static GameObject Truck { get { return GameObject.FindGameObjectWithTag("Player"); } }
-	static string Text(string name) { return Find<Text>(name).text; }
 	static float TimeLeft { get { return float.Parse(Text("labelTimer"), CultureInfo.InvariantCulture); } }
 
 	/// <summary>SceneSimulation past the tutorial and the intro, the first message closed: the clock runs.</summary>
