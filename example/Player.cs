@@ -40,7 +40,7 @@ public static class Player
 				case "load": Application.LoadLevel(w[1]); Engine.Frame(); Engine.Frame(); break;
 				case "wait": Engine.Run(Float(w[1])); break;
 				case "click": Click(Target(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
-				case "type": Target(w[1]).GetComponent<InputField>().text = rest; Engine.Frame(); break;
+				case "type": { InputField field = Target(w[1]).GetComponent<InputField>(); field.text = rest; field.onEndEdit.Invoke(rest); Engine.Frame(); break; }
 				case "slide": Target(w[1]).GetComponent<Slider>().value = Float(w[2]); Engine.Frame(); break;
 				case "press": Pointer(Target(w[1]), "down", Vector2.zero); break;
 				case "release": Pointer(Target(w[1]), "up", Vector2.zero); break;
@@ -117,7 +117,7 @@ public static class Player
 		Engine.Frame();
 	}
 
-	/// <summary>The screen: scene, active panels, texts, text meshes, sliders and the sounds playing.</summary>
+	/// <summary>The screen: scene, active panels, texts, text meshes, sliders, the sounds playing and those played once since the last call.</summary>
 	public static string Screen()
 	{
 		List<string> lines = new List<string> { "== " + Engine.sceneName + " ==" };
@@ -132,8 +132,14 @@ public static class Player
 			if (m != null) lines.Add(g.name + ": " + m.text);
 			Slider s = g.GetComponent<Slider>();
 			if (s != null) lines.Add(g.name + " [" + s.value.ToString("0.##", CultureInfo.InvariantCulture) + "]");
-			AudioSource a = g.GetComponent<AudioSource>();
-			if (a != null && a.isPlaying) lines.Add(g.name + " plays " + a.clip.name + (a.loop ? " (loop)" : "") + " at " + a.volume.ToString("0.##", CultureInfo.InvariantCulture));
+			List<string> once = new List<string>();
+			foreach (AudioSource a in g.GetComponents<AudioSource>())
+			{
+				if (a.isPlaying) lines.Add(g.name + " plays " + a.clip.name + (a.loop ? " (loop)" : "") + " at " + a.volume.ToString("0.##", CultureInfo.InvariantCulture));
+				once.AddRange(a.oneShots.Where(c => c != null).Select(c => c.name));
+				a.oneShots.Clear();
+			}
+			if (once.Count > 0) lines.Add(g.name + " played " + string.Join(", ", once));
 		}
 		return string.Join("\n", lines);
 	}

@@ -29,11 +29,14 @@ public class GarageTests : PlayerTest
 	public void J7_FirstEntryIntroCoinsScoresAndName()
 	{
 		PlayerPrefs.SetInt("PREFS_PLAYER_HISCORE_TIMER", 321);
-		Do("load SceneGarage", "wait 0.1");
+		Do("load SceneGarage");
 		Shown("PanelTruckManager");
 		Assert.Equal(new float[] { 8, 8, 9, 10, 11 }, PlayerPrefsX.GetFloatArray("PREFS_VEH_POWER"));
 		Assert.Equal("1110", Bits("PREFS_CHALLENGES_UNLOCKEDSTATUS"));
-		Do("click PanelTruckManager OnIntroOkClicked", "click GarageM UpdatePlayerName Ann");
+		Do("type inpName Ann");
+		Assert.Equal("Ann", PlayerPrefs.GetString("PREFS_PLAYER_NAME"));
+		// the intro shows until its OK is clicked, which works right after the load
+		Do("load SceneGarage", "click PanelTruckManager OnIntroOkClicked");
 		Shown("!PanelTruckManager");
 		Assert.Equal("25000|10|Ann", Texts("labelTotCoins0", "labelTotGoldCoins", "labelPlayerName"));
 		Do("load SceneGarage", "wait 0.1");

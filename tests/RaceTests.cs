@@ -67,6 +67,7 @@ public class RaceTests : PlayerTest
 		SeedGarage(1, 2);
 		Do("load SceneHighway1", "wait 1.5", "click GameM SetPlayerControl 2");
 		Assert.True(Shown("PanelTouch", "!PanelTilt") && Gm.controlButtons[1].image.color == Color.green);
+		Assert.Equal("engineClip", Gm.PlayerVFXObj.GetComponents<AudioSource>().Single(a => a.isPlaying).clip.name);
 		Do("click GameM ChangeCam");
 		Assert.True(Shown("TopCam", "!DriverCam"));
 		Do("click GameM ChangeCam");

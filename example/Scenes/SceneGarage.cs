@@ -92,6 +92,7 @@ public static class SceneGarage
 		intro.PanelTruckManager = truck;
 		intro.IntroSeq = B.Objs("IntroSeq", 1, truck.transform);
 		intro.inpName = B.Obj<InputField>("inpName", intro.IntroSeq[0].transform);
+		intro.inpName.onEndEdit.AddListener(gm.UpdatePlayerName);
 
 		Transform unlock = (gm.PanelUnlockPopup = B.Panel("PanelUnlockPopup", canvas)).transform;
 		gm.labelUnlockAmt = B.Label("labelUnlockAmt", unlock);

@@ -143,10 +143,11 @@ public static partial class SceneHighway1
 		gm.dirLight = B.Obj<Light>("dirLight");
 		gm.rainParticle = B.Obj<ParticleSystem>("rainParticle").gameObject;
 
-		// the player's sources: engine, horn, death, (unused), close call, (unused), NOS
+		// the player's sources: engine (plays on awake), horn, death, (unused), close call, (unused), NOS
 		gm.PlayerVFXObj = B.Obj("PlayerVFXObj");
 		foreach (string clip in new[] { "engineClip", null, "deathClip", null, null, null, "nosClip" })
 			B.Audio(gm.PlayerVFXObj, clip).loop = clip == "engineClip" || clip == "nosClip";
+		gm.PlayerVFXObj.GetComponent<AudioSource>().playOnAwake = true;
 		gm.hornClip = new[] { B.Clip("hornClip0"), B.Clip("hornClip1") };
 		gm.closeCallsClip = B.Clip("closeCallsClip");
 

@@ -99,9 +99,10 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.Advance();
-			List<Behaviour> live = Live();
-			foreach (Behaviour b in live)
-				if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Call(b, "Start", null); }
+			// A behaviour that becomes active during the start pass starts in it too, before the Updates.
+			for (List<Behaviour> fresh = Live(); fresh.Count > 0; fresh = Live().Where(b => !b.started && b.isActiveAndEnabled && !b.destroyed).ToList())
+				foreach (Behaviour b in fresh)
+					if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Call(b, "Start", null); }
 			fixedTime += Time.deltaTime;
 			while (fixedTime >= Time.fixedDeltaTime - 1e-6)
 			{

@@ -17,16 +17,18 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop, mute, playOnAwake;
 		public float volume = 1, pitch = 1, dopplerLevel = 1;
-		/// <summary>The last clip PlayOneShot was given (nothing is heard).</summary>
+		/// <summary>The last clip PlayOneShot was given, and those given since the host last cleared them (nothing is heard).</summary>
 		public AudioClip lastOneShot;
+		public List<AudioClip> oneShots = new List<AudioClip>();
 		bool playing;
 		float startedAt;
 		public bool isPlaying { get { return playing && clip != null && (loop || Time.time - startedAt < clip.length); } }
 		public void Play() { playing = true; startedAt = Time.time; }
 		public void Stop() { playing = false; }
 		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip c) { lastOneShot = c; }
-		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
+		public void PlayOneShot(AudioClip c) { lastOneShot = c; oneShots.Add(c); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
+		void OnEnable() { if (playOnAwake) Play(); }
 	}
 
 	public class AnimationState

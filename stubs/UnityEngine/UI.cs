@@ -51,7 +51,15 @@ namespace UnityEngine.UI
 
 	public class InputField : Selectable
 	{
+		public class SubmitEvent
+		{
+			List<Action<string>> calls = new List<Action<string>>();
+			public void AddListener(Action<string> call) { calls.Add(call); }
+			public void Invoke(string text) { foreach (Action<string> a in calls.ToArray()) a(text); }
+		}
 		public string text = "";
+		/// <summary>Raised with the text when editing ends.</summary>
+		public SubmitEvent onEndEdit = new SubmitEvent();
 	}
 }
 
