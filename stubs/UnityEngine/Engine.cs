@@ -100,9 +100,12 @@ namespace UnityEngine
 			frameCount++;
 			Time.Advance();
 			// A behaviour that becomes active during the start pass starts in it too, before the Updates.
-			for (List<Behaviour> fresh = Live(); fresh.Count > 0; fresh = Live().Where(b => !b.started && b.isActiveAndEnabled && !b.destroyed).ToList())
-				foreach (Behaviour b in fresh)
-					if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Call(b, "Start", null); }
+			for (bool started = true; started; )
+			{
+				started = false;
+				foreach (Behaviour b in Live())
+					if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = started = true; Call(b, "Start", null); }
+			}
 			fixedTime += Time.deltaTime;
 			while (fixedTime >= Time.fixedDeltaTime - 1e-6)
 			{
