@@ -18,6 +18,11 @@ public class BGMManager : MonoBehaviour
 		{
 			instance = this;
 		}
+		else
+		{
+			Destroy(gameObject);
+			return;
+		}
 
 		DontDestroyOnLoad(this);
 
@@ -31,7 +36,8 @@ public class BGMManager : MonoBehaviour
 	{
 		instance.PlayGameIntroOnce();
 		yield return new WaitForSeconds(15f);
-		instance.PlayGameIntroLoop();
+		if(GetComponent<AudioSource>().clip == GameintroClip)
+			instance.PlayGameIntroLoop();
 		
 	}
 

@@ -34,6 +34,11 @@ public class MyPluginManager : MonoBehaviour {
         {
             instance = this;
         }
+        else
+        {
+            Destroy(gameObject);
+            return;
+        }
         
         DontDestroyOnLoad(this);
 
@@ -269,6 +274,7 @@ public class MyPluginManager : MonoBehaviour {
     public void CheckAppInstalation(int appId)
     {
         currentAppId = appId;
+        AndroidNativeUtility.OnPackageCheckResult -= OnPackageCheckResult;
         AndroidNativeUtility.OnPackageCheckResult += OnPackageCheckResult;
         SA.Common.Pattern.Singleton<AndroidNativeUtility>.Instance.CheckIsPackageInstalled(GameData.appBundleIds[currentAppId-1]);
     }

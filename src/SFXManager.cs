@@ -24,9 +24,12 @@ public class SFXManager : MonoBehaviour {
 	private float myVol = 1.0f ;
 	// Use this for initialization
 	void Awake () {
-		// Only the first Awake sets instance, but DontDestroyOnLoad still runs for every copy.
+		// Only the first Awake sets instance and is kept; a later copy is destroyed.
 		if (instance == null) {
 			instance = this ;
+		} else {
+			Destroy (gameObject) ;
+			return ;
 		}
 		
 		DontDestroyOnLoad (this) ;

@@ -23,11 +23,15 @@ public class VFXManager : MonoBehaviour {
     void Awake()
     {
 
-        // Only the first instance becomes the shared one; later copies still persist across scenes
-        // but are not registered.
+        // Only the first instance becomes the shared one; a later copy is destroyed.
         if (instance == null)
         {
             instance = this;
+        }
+        else
+        {
+            Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(this);
 

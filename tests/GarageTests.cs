@@ -204,6 +204,7 @@ public class GarageTests : PlayerTest
 			Do("load SceneGarage", "wait 0.1");
 			Assert.Equal(entry > 3, Active("PanelStarterPack")); // entry 4: Random (seeded 1) draws below 4
 		}
+		Do("load SceneSplash", "load SceneGarage", "wait 0.1"); // the kept managers' scene again: still paid once
 		Paid("iap_smr_starterpack");
 		Assert.Equal("00100", Bits("PREFS_VEH_UNLOCKEDSTATUS"));
 		Assert.Equal("330000|260", Texts("labelTotCoins0", "labelTotGoldCoins"));

@@ -125,8 +125,6 @@ namespace UnityEngine
 		static void EndOfFrame()
 		{
 			Input.EndFrame();
-			foreach (KeyValuePair<Object, float> d in toDestroy.ToList())
-				if (d.Value <= Time.time) { toDestroy.Remove(d); DestroyNow(d.Key); }
 			if (pendingScene != null)
 			{
 				string name = pendingScene;
@@ -134,6 +132,9 @@ namespace UnityEngine
 				BuildScene(name);
 				if (pendingOp != null) { pendingOp.done = true; pendingOp = null; }
 			}
+			// After the load, so that an object destroyed in its Awake never starts.
+			foreach (KeyValuePair<Object, float> d in toDestroy.ToList())
+				if (d.Value <= Time.time) { toDestroy.Remove(d); DestroyNow(d.Key); }
 			PlayerPrefs.SaveIfDirty();
 		}
 
