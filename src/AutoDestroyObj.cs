@@ -24,7 +24,7 @@ public class AutoDestroyObj : MonoBehaviour {
 		}
 		gameManager.DeductDriverHealth(0.5f);
 		Instantiate (explosionPrefab, transform.position ,transform.rotation);
-		StartCoroutine(DelayAndDestroy()); 
+		Destroy(gameObject, 0.6f); 
 		gameObject.SetActive(false); 
 	}
 

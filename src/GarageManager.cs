@@ -279,10 +279,7 @@ public class GarageManager : MonoBehaviour {
 			curVehProp.vehMaterial.mainTexture = curVehProp.vehTextures [currentColorId - 1];
 		}
 
-		int[] curTexArray = new int[PlayerVehicles.Length];
-		for (int i = 0; i < PlayerVehicles.Length; i++) {
-			curTexArray [i] = PlayerVehicles [i].GetComponent<MyVehicleProp> ().colorId;
-		}
+		int[] curTexArray = PlayerPrefsX.GetIntArray (GameData.PREFS_VEH_CURDECAL);
 		curTexArray [currentVehId - 1] = currentColorId;
 		PlayerPrefsX.SetIntArray (GameData.PREFS_VEH_CURDECAL, curTexArray);
 	}
@@ -315,10 +312,7 @@ public class GarageManager : MonoBehaviour {
 			curVehProp.vehMaterial.mainTexture = curVehProp.vehTextures [currentColorId - 1];
 		}
 
-		int[] curTexArray = new int[PlayerVehicles.Length];
-		for (int i = 0; i < PlayerVehicles.Length; i++) {
-			curTexArray [i] = PlayerVehicles [i].GetComponent<MyVehicleProp> ().colorId;
-		}
+		int[] curTexArray = PlayerPrefsX.GetIntArray (GameData.PREFS_VEH_CURDECAL);
 		curTexArray [currentVehId - 1] = currentColorId;
 		PlayerPrefsX.SetIntArray (GameData.PREFS_VEH_CURDECAL, curTexArray);
 	}
@@ -376,6 +370,14 @@ public class GarageManager : MonoBehaviour {
 		} else {
 			incPowerButton.SetActive (true);
 			powerTick.SetActive (false);
+		}
+
+		if (GameData.MAX_BRAKE [vehId - 1] == cur_brake) {
+			incBrakeButton.SetActive (false);
+			brakeTick.SetActive (true);
+		} else {
+			incBrakeButton.SetActive (true);
+			brakeTick.SetActive (false);
 		}
 
 		if (GameData.MAX_HANDLING [vehId - 1] == cur_handling) {
@@ -482,7 +484,7 @@ public class GarageManager : MonoBehaviour {
 				cur_speed=cur_speed*0.1f+cur_speed;
 				vehSpeeds [currentVehId - 1] = cur_speed;
 				PlayerPrefsX.SetFloatArray(GameData.PREFS_VEH_SPEED, vehSpeeds);
-				pbSpeed.value=vehSpeeds [currentVehId - 1]/10.0f;
+				pbSpeed.value=vehSpeeds [currentVehId - 1]*5/120.0f;
 		
 				int rCoins = tentry - p;
 				PlayerPrefs.SetInt ("PREFS_TOT_COINS",rCoins);
@@ -499,7 +501,7 @@ public class GarageManager : MonoBehaviour {
 				cur_speed=cur_speed*0.1f+cur_speed;
 				vehPowers [currentVehId - 1] = cur_speed;
 				PlayerPrefsX.SetFloatArray(GameData.PREFS_VEH_POWER, vehPowers);
-				pbPower.value=vehPowers[currentVehId-1]/10.0f;
+				pbPower.value=vehPowers[currentVehId-1]*5/120.0f;
 				int rCoins = tentry - p;
 				PlayerPrefs.SetInt ("PREFS_TOT_COINS", rCoins);
 				labelTotCoins [0].text = rCoins.ToString ();
@@ -526,7 +528,7 @@ public class GarageManager : MonoBehaviour {
 				cur_speed=cur_speed*0.1f+cur_speed;
 				vehBraking [currentVehId - 1] = cur_speed;
 				PlayerPrefsX.SetFloatArray(GameData.PREFS_VEH_BRAKE, vehBraking);
-				pbBraking.value=vehBraking[currentVehId-1]/10.0f;
+				pbBraking.value=vehBraking[currentVehId-1]*5/120.0f;
 				int rCoins = tentry - p;
 				PlayerPrefs.SetInt ("PREFS_TOT_COINS", rCoins);
 				labelTotCoins [0].text = rCoins.ToString ();
@@ -542,7 +544,7 @@ public class GarageManager : MonoBehaviour {
 				cur_speed=cur_speed*0.1f+cur_speed;
 				vehBraking [currentVehId - 1] = cur_speed;
 				PlayerPrefsX.SetFloatArray(GameData.PREFS_VEH_BRAKE, vehBraking);
-				pbBraking.value=vehBraking[currentVehId-1]/10.0f;
+				pbBraking.value=vehBraking[currentVehId-1]*5/120.0f;
 				int rCoins = tentry - p;
 				PlayerPrefs.SetInt ("PREFS_TOT_COINS", rCoins);
 				labelTotCoins [0].text = rCoins.ToString ();
@@ -558,7 +560,7 @@ public class GarageManager : MonoBehaviour {
 				cur_speed=cur_speed*0.1f+cur_speed;
 				vehHandlings [currentVehId - 1] = cur_speed;
 				PlayerPrefsX.SetFloatArray(GameData.PREFS_VEH_HANDLING, vehHandlings);
-				pbHandling.value=vehHandlings[currentVehId-1]/10.0f;
+				pbHandling.value=vehHandlings[currentVehId-1]*5/120.0f;
 				int rCoins = tentry - p;
 				PlayerPrefs.SetInt ("PREFS_TOT_COINS", rCoins);
 				labelTotCoins [0].text = rCoins.ToString ();

@@ -141,7 +141,7 @@ public class InfRacer_Car4W : MonoBehaviour {
 				CarBody.transform.rotation = Quaternion.Slerp (CarBody.transform.rotation, Quaternion.Euler (0f, 0f, 0f), Time.deltaTime * turnSpeed);
 			} else {
 				float clampAccel = Mathf.Clamp (handlingFactor * maxTurnAngle * Input.acceleration.x, -2.5f, 2.5f);
-				CarBody.transform.localRotation = Quaternion.Slerp (CarBody.transform.localRotation, Quaternion.Euler (CarBody.transform.localRotation.x, clampAccel, (-5f * maxTurnAngle * Input.acceleration.x)), Time.deltaTime * sideSpringSpeed);
+				CarBody.transform.localRotation = Quaternion.Slerp (CarBody.transform.localRotation, Quaternion.Euler (CarBody.transform.localEulerAngles.x, clampAccel, (-5f * maxTurnAngle * Input.acceleration.x)), Time.deltaTime * sideSpringSpeed);
 				steerWheel.transform.localRotation = Quaternion.Slerp (steerWheel.transform.localRotation, Quaternion.Euler (0f, 10f * maxTurnAngle * Input.acceleration.x, 0f), Time.deltaTime * 10f);
 				DriverCam.transform.localRotation = Quaternion.Slerp (DriverCam.transform.localRotation, Quaternion.Euler (driverCamInitRot.x, 0f, -5f * maxTurnAngle * Input.acceleration.x), Time.deltaTime * 12f);
 			}
@@ -158,7 +158,7 @@ public class InfRacer_Car4W : MonoBehaviour {
 			}
 			else
 			{
-				CarBody.transform.localRotation = Quaternion.Slerp (CarBody.transform.localRotation, Quaternion.Euler (CarBody.transform.localRotation.x, CarBody.transform.localRotation.y, 0f), Time.deltaTime * sideSpringSpeed);
+				CarBody.transform.localRotation = Quaternion.Slerp (CarBody.transform.localRotation, Quaternion.Euler (CarBody.transform.localEulerAngles.x, CarBody.transform.localEulerAngles.y, 0f), Time.deltaTime * sideSpringSpeed);
 				isMovingLeft = false;
 				isMovingRight = false;
            	
@@ -184,7 +184,7 @@ public class InfRacer_Car4W : MonoBehaviour {
 	{
 		if(transform.position.x <= sideTargetPoint)
 		{
-			CarBody.transform.localRotation = Quaternion.Slerp (CarBody.transform.localRotation, Quaternion.Euler(CarBody.transform.localRotation.x, CarBody.transform.localRotation.y, sideSpringFactor), Time.deltaTime * sideSpringSpeed);
+			CarBody.transform.localRotation = Quaternion.Slerp (CarBody.transform.localRotation, Quaternion.Euler(CarBody.transform.localEulerAngles.x, CarBody.transform.localEulerAngles.y, sideSpringFactor), Time.deltaTime * sideSpringSpeed);
 			isMovingLeft = false;
 			isMovingRight = true;
 			transform.position = Vector3.MoveTowards(transform.position, new Vector3(sideTargetPoint, transform.position.y, transform.position.z), sideSpeed * Time.deltaTime * (gameManager.accelFactor * handlingFactor));
@@ -199,7 +199,7 @@ public class InfRacer_Car4W : MonoBehaviour {
 	{
 		if(transform.position.x >= -sideTargetPoint)
 		{
-			CarBody.transform.localRotation = Quaternion.Slerp (CarBody.transform.localRotation, Quaternion.Euler(CarBody.transform.localRotation.x, CarBody.transform.localRotation.y, -sideSpringFactor), Time.deltaTime * sideSpringSpeed);
+			CarBody.transform.localRotation = Quaternion.Slerp (CarBody.transform.localRotation, Quaternion.Euler(CarBody.transform.localEulerAngles.x, CarBody.transform.localEulerAngles.y, -sideSpringFactor), Time.deltaTime * sideSpringSpeed);
 			isMovingLeft = true;
 			isMovingRight = false;
 			transform.position = Vector3.MoveTowards(transform.position, new Vector3(-sideTargetPoint, transform.position.y, transform.position.z), sideSpeed * Time.deltaTime * (gameManager.accelFactor * handlingFactor));

@@ -278,6 +278,7 @@ public class InfRacer_GameManager : MonoBehaviour {
 				envId = PlayerPrefs.GetInt("PREFS_CUR_ENVIID",1);
 				int[] enviCurWeatherArray = PlayerPrefsX.GetIntArray(GameData.PREFS_ENVI_CUR_WEATHER);
 				weatherId = enviCurWeatherArray[envId - 1];
+				enviWeatherId = (envId - 1) * 4 + weatherId;
 				int[] tempChalCurDirArray = PlayerPrefsX.GetIntArray(GameData.PREFS_CHAL_CUR_DIR);
 				dirTypeId = tempChalCurDirArray[challengeTypeId - 1];
 				RenderSettings.skybox = weatherMaterials[weatherId-1];
@@ -553,11 +554,13 @@ public class InfRacer_GameManager : MonoBehaviour {
 
 		 if(isContinueTimerOn){
 				continuePanelTimer = continuePanelTimer - Time.deltaTime;
-				pbContinueTimer.value = continuePanelTimer/6f;
+				pbContinueTimer.value = continuePanelTimer/3f;
 		 }
 		 if(continuePanelTimer<=0){
 				 isContinuePanelOn = false;
 				 isContinueOver = true;
+				 isContinueTimerOn = false;
+				 continuePanelTimer = 6f;
 				 GameOver();
 		 }
 			 if(isContinuePanelOn || Time.timeScale == 0 || PanelPause.activeSelf ||isGameOver){
@@ -585,13 +588,13 @@ public class InfRacer_GameManager : MonoBehaviour {
 						if(challengeType == InfiniteRacer_ChallengeType.TimerMode && !PanelBlack.activeSelf && curSpeed>=2){
 								gameTimer = gameTimer + Time.deltaTime;
 								remTime = levelTimer - gameTimer;
-								if(remTime<=0){
+								if(remTime<=0 && !isDeathSoundPlayed){
 										GameOver();
 								}
 						}
 			//Handling driver Health Value
 						pbDriverHealth.value = driverHealth;
-						if(driverHealth <= 0){
+						if(driverHealth <= 0 && !isDeathSoundPlayed){
 								GameOver();
 						}
 						//Handling OppLane Timer Display and Value
@@ -874,9 +877,6 @@ public class InfRacer_GameManager : MonoBehaviour {
 						int hiscoreRef = 0;
 						if(challengeType == InfiniteRacer_ChallengeType.Endless){
 								hiscoreRef = PlayerPrefs.GetInt("PREFS_PLAYER_HISCORE_ENDLESS", 0);
-								if(plugObj){
-						MyPluginManager.instance.SubmitLeaderboardScore("YOUR_LEADERBOARD_ID_ENDLESS",hiscoreRef);
-						}
 								if(totalOverallBonus > hiscoreRef){
 										hiscoreRef = totalOverallBonus;
 										PlayerPrefs.SetInt("PREFS_PLAYER_HISCORE_ENDLESS",totalOverallBonus);
@@ -885,11 +885,11 @@ public class InfRacer_GameManager : MonoBehaviour {
 								}else{
 										highScoreBatch.SetActive(false);
 								}
+								if(plugObj){
+						MyPluginManager.instance.SubmitLeaderboardScore("YOUR_LEADERBOARD_ID_ENDLESS",hiscoreRef);
+						}
 						}else if(challengeType == InfiniteRacer_ChallengeType.TimerMode){
 								hiscoreRef = PlayerPrefs.GetInt("PREFS_PLAYER_HISCORE_TIMER", 0);
-								if(plugObj){
-						MyPluginManager.instance.SubmitLeaderboardScore("YOUR_LEADERBOARD_ID_TIMER",hiscoreRef);
-						}
 								if(totalOverallBonus > hiscoreRef){
 										hiscoreRef = totalOverallBonus;
 										PlayerPrefs.SetInt("PREFS_PLAYER_HISCORE_TIMER",totalOverallBonus);
@@ -897,6 +897,9 @@ public class InfRacer_GameManager : MonoBehaviour {
 								}else{
 									highScoreBatch.SetActive(false);
 								}
+								if(plugObj){
+						MyPluginManager.instance.SubmitLeaderboardScore("YOUR_LEADERBOARD_ID_TIMER",hiscoreRef);
+						}
 						}
 						UpdateLeaderboard();
 						labelResHighScore.text = "Hi-Score: " + hiscoreRef.ToString();
@@ -928,6 +931,7 @@ public class InfRacer_GameManager : MonoBehaviour {
 				if(curVehProp.extraCashPercent > 0){
 						extraCash = ((curVehProp.extraCashPercent/100) * cashEarned);
 				}
+				updatedCoinsEarned = updatedCoinsEarned + Mathf.RoundToInt(extraCash);
 				int totCoins = PlayerPrefs.GetInt("PREFS_TOT_COINS",0);
 				totCoins = totCoins + updatedCoinsEarned;
 				PlayerPrefs.SetInt("PREFS_TOT_COINS", totCoins);
@@ -1235,7 +1239,7 @@ public class InfRacer_GameManager : MonoBehaviour {
 					if(TopCam.activeSelf){
 					 ViewportPosition = TopCam.GetComponent<Camera> ().WorldToViewportPoint (ccPos);
 					}else if(DriverCam.activeSelf){
-						 ViewportPosition = RearCam.GetComponent<Camera> ().WorldToViewportPoint (ccPos);
+						 ViewportPosition = DriverCam.GetComponent<Camera> ().WorldToViewportPoint (ccPos);
 					}else{
 							ViewportPosition = RearCam.GetComponent<Camera> ().WorldToViewportPoint (ccPos);
 					}

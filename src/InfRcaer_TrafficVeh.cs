@@ -344,6 +344,7 @@ public class InfRcaer_TrafficVeh : MonoBehaviour {
 	public void PerformDeath(){
 		transform.parent = null;
 		isDead = true;
+		isAlreadyDead = true;
 		if (attackPos.Equals ("RT")) {
 			playerScript.SetRightAttackPointFree(true);
 		} else if (attackPos.Equals ("LT")) {

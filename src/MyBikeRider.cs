@@ -83,7 +83,7 @@ public class MyBikeRider : MonoBehaviour
 
 		IEnumerator WaitTillNextAnim(string animName){
 			isHitSoundPlaying = true;
-			yield return new WaitForSeconds(myAnim[animName].time);
+			yield return new WaitForSeconds(myAnim[animName].length);
 			isHitSoundPlaying = false;
 		}
 		

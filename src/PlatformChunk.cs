@@ -99,6 +99,7 @@ public class PlatformChunk : MonoBehaviour {
 			return;
 		}
 		gameManager.ShowTrafficPanel ();
+		couroutine = SignalOnOff ();
 		StartCoroutine (couroutine);
 	}
 

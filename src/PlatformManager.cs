@@ -95,6 +95,9 @@ public class PlatformManager : MonoBehaviour {
 		yield return new WaitForSeconds(1);
 		for (int i=0; i<minNoOfPlatform; i++) 
 		{
+			if (zoneId >= platform.Length) {
+				zoneId=0;
+			}
 			GameObject temp=(GameObject)Instantiate(platform[zoneId],new Vector3(0,0,(i*PlatformChunk.chunkLength)),Quaternion.identity);
 			platformArrayList.Add(temp);
 			if (!isRandomGen) {

@@ -29,7 +29,7 @@ public class PoliceHelicopter : MonoBehaviour
 				yield return null;
 			}
 			float Xpos = Random.Range(-4,4);
-			Instantiate(prefabHealth,new Vector3(0,0,200),prefabHealth.transform.rotation);
+			Instantiate(prefabHealth,new Vector3(Xpos,0,200),prefabHealth.transform.rotation);
 			myAudio.Stop();
 			for(float i = 0; i< 1; i+=Time.deltaTime*0.05f){
 				transform.position = Vector3.Lerp(transform.position, vanishPoint, i);

@@ -9,7 +9,7 @@ public class TunnelExitTrigger : MonoBehaviour
 		}
 		
 		void OnTriggerEnter(Collider col){
-			if (col.transform.parent.CompareTag ("Player")) {
+			if (col.transform.parent && col.transform.parent.CompareTag ("Player")) {
 				gameSimul.GetComponent<GameSimulationManager>().OnTunnelExit();
 			}
 		}

@@ -76,6 +76,9 @@ public class GarageTests : PlayerTest
 		Shown("!brakeTick");
 		G("UpgradeBrake");
 		Shown("brakeTick", "!incBrakeButton");
+		Do("release PrevVehicleButton");
+		Shown("!brakeTick", "incBrakeButton"); // each bike's own brake state
+		Do("release NextVehicleButton");
 		Assert.Equal(8500, Coins);
 		G("ShowUnlockUpgradableItemPopup 6");
 		Assert.Contains("2500 coins", Texts("labelUnlockAmt"));
@@ -105,6 +108,11 @@ public class GarageTests : PlayerTest
 		Shown("DecalSelButtons2", "!DecalLocks2", "PanelOptions");
 		G("ApplyNextColor", "ApplyPrevColor", "ApplyPrevColor");
 		Assert.Equal("MyBike1Decal5|5", Vals(paint.mainTexture.name, Ints("PREFS_VEH_CURDECAL")[0]));
+		G("UpdateCoins 15000");
+		Do("release NextVehicleButton");
+		G("ShowUnlockVehiclePopup", "OnUnlockYesClicked", "ApplyNextColor");
+		Assert.Equal("5|2", Vals(Ints("PREFS_VEH_CURDECAL")[0], Ints("PREFS_VEH_CURDECAL")[1])); // bike 1 keeps its decal
+		Do("release PrevVehicleButton");
 
 		G("OnHandlingClicked", "RefreshHornStatus", "OnHornSelected 2");
 		Shown("hornObjs1", "!hornObjs0", "ButtonBuyHorn");

@@ -54,6 +54,7 @@ public class RaceTests : PlayerTest
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("envi").Length);
 		Assert.Equal("weatherMaterials" + (weather - 1), RenderSettings.skybox.name);
 		Assert.Equal(weather == 4, Active("rainParticle"));
+		Assert.True(Active(new[] { "daySkybox", "eveSkybox", "nightSkybox", "overcastSkybox" }[weather - 1]));
 		Assert.Equal(challenge == 2, Active("labelGameTimer"));
 		Assert.Equal(challenge != 3, Shown("labelScore", "labelCloseCalls"));
 		Assert.Equal(challenge == 4, Active("Signal"));
@@ -193,13 +194,16 @@ public class RaceTests : PlayerTest
 		WaitUntil(() => Active("PanelResult"), 60, true);
 		int score = (int)Number("labelResScore");
 		WaitUntil(() => Text("labelResCoinsEarned") == Pref("PREFS_TOT_COINS").ToString(), 3);
-		int coins = Pref("PREFS_TOT_COINS");
-		Assert.InRange(coins, score * 1.5f - 1, score * 1.5f + 1);
+		int coins = Pref("PREFS_TOT_COINS"), extra = Mathf.RoundToInt(bike.extraCashPercent / 100 * int.Parse(Gm.labelCashEarned.text));
+		Assert.True(extra > 0); // the bike's extra cash on the thieves' bounty
+		Assert.InRange(coins - extra, score * 1.5f - 1, score * 1.5f + 1);
 		Assert.True(Text("labelResTotCoins") == coins.ToString() && Text("labelResHighScore") == "Hi-Score: " + score);
 		Assert.True(Logged("Score " + score + " submitted to leaderboard YOUR_LEADERBOARD_ID_TOPSCORE_SINGLE"));
 		Assert.True(Number("labelResDist") > 0 && Text("labelResCloseCalls") != "");
 		Do("wait 0.2", "click GameM DoubleCash");
 		Assert.True(Text("labelResCoinsEarned") == (2 * coins).ToString() && Pref("PREFS_TOT_COINS") == 2 * coins && !Active("buttonDoubleCash"));
+		Do("wait 4"); // the expired continue timer ends the race once, and stays out
+		Assert.True(Active("PanelResult") && Gm.pbContinueTimer.value <= 0);
 	}
 
 	[Theory]
@@ -259,6 +263,19 @@ public class RaceTests : PlayerTest
 		WaitUntil(() => !van, 1);
 		Do("press ButtonBrake"); // slow, so no more traffic while the police helicopter comes with health
 		WaitUntil(() => Gm.pbDriverHealth.value == 1, 90);
+	}
+
+	[Fact]
+	public void DriverBeatenToNoHealthCrashesOnce()
+	{
+		SeedGarage(1, 2, 5);
+		PlayerPrefs.SetInt("PREFS_TOT_REWARDCOINS", 2);
+		UnityEngine.Random.InitState(7);
+		Do("load SceneHighway1", "wait 1");
+		WaitUntil(() => Active("PanelContinue"), 60);
+		Assert.True(Gm.pbDriverHealth.value <= 0);
+		Do("click GameM ContinueGame", "wait 0.1");
+		Assert.True(Shown("PanelGame", "!PanelContinue"));
 	}
 
 	[Theory]

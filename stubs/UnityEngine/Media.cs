@@ -34,7 +34,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public string name;
-		public float speed = 1, time;
+		public float speed = 1, time, length;
 	}
 
 	public class Animation : Behaviour
