@@ -36,7 +36,7 @@ public class GunsTests : PlayerTest
 		Do("click gunController BuyAmmo 20", "key B", "hold Mouse0", "wait 0.5", "unhold Mouse0");
 		Assert.Equal(new[] { "24", "110" }, new[] { Rounds, Ammo });
 		Assert.False(Active("Enemy"));
-		Do("key R", "wait 2", "key Tab", "wait 1");
+		Do("wait 0.3", "key R", "wait 2", "key Tab", "wait 1");
 		Assert.Equal(new[] { "12", "85" }, new[] { Rounds, Ammo });
 		Assert.Equal(104, Rifle.GetAmmo());
 		Do("drag touchPad 100 -50");
@@ -61,12 +61,12 @@ public class GunsTests : PlayerTest
 	[Fact]
 	public void ReloadWithNoSpareAmmoRefillsOnlyAnInfiniteGun()
 	{
-		Do("load SceneGuns", "wait 1", "click gunController BuyAmmo -88", "click Trigger Pressed", "click Trigger Released", "click Reload Pressed");
-		Assert.Equal(new[] { "11", "0" }, new[] { Rounds, Ammo });
+		Do("load SceneGuns", "wait 1", "click gunController BuyAmmo -88", "click Trigger Pressed", "click Trigger Released", "wait 0.3", "click Reload Pressed");
+		Assert.Equal(new[] { "11", "100" }, new[] { Rounds, Ammo });
 		Assert.Equal(100, Find<Gun>("guns0").GetAmmo());
 		Do("click Reload Pressed");
 		Assert.Equal(new[] { "12", "99" }, new[] { Rounds, Ammo });
-		Do("wait 2", "key Tab", "wait 1", "click gunController BuyAmmo -70", "key Mouse0", "key R", "key R");
+		Do("wait 2", "key Tab", "wait 1", "click gunController BuyAmmo -70", "key Mouse0", "wait 0.3", "key R", "key R");
 		Assert.Equal(new[] { "27", "0" }, new[] { Rounds, Ammo });
 	}
 
@@ -75,10 +75,19 @@ public class GunsTests : PlayerTest
 	{
 		Do("load SceneGuns", "wait 0.1", "key Tab", "wait 1");
 		Assert.True(Active("guns0") && !Active("guns1"));
-		Do("click gunController TriggerPressed", "click Reload Pressed", "wait 1", "click SwitchGuns Pressed", "wait 1");
+		Do("click gunController TriggerPressed", "wait 0.3", "click Reload Pressed", "wait 1", "click SwitchGuns Pressed", "wait 1");
 		Assert.True(Active("guns0") && !Active("guns1"));
 		Do("wait 0.5", "click SwitchGuns Pressed", "wait 1");
 		Assert.True(Active("guns1") && !Active("guns0"));
+	}
+
+	[Fact]
+	public void TheLastShotSpendsOnlyTheRoundsLeft()
+	{
+		Do("load SceneGuns", "wait 1", "key Tab", "wait 1", "click gunController BuyAmmo -69", "key Mouse0", "wait 0.3", "key R", "wait 2");
+		Assert.Equal(new[] { "28", "0" }, new[] { Rounds, Ammo });
+		Do("hold Mouse0", "wait 4", "unhold Mouse0");
+		Assert.Equal("0", Rounds);
 	}
 
 	class Near : IEqualityComparer<Vector3>

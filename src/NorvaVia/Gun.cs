@@ -142,11 +142,13 @@ namespace NorvaVia {
 			delayTimeElapsed = Time.time + gunProperties.RecoilTime;
 			audio.PlayOneShot(fireClip);
 
-			// Each shot spends FireRate rounds and casts the same number of rays.
-			rounds -= gunProperties.FireRate;
+			// Each shot spends FireRate rounds, or the rounds left when fewer, and casts the same
+			// number of rays.
+			int fireRate = Mathf.Min(gunProperties.FireRate, rounds);
+			rounds -= fireRate;
 			bulletView.SetRounds(rounds);
 
-			rays = crossHair.Fire(gunProperties.FireRate);
+			rays = crossHair.Fire(fireRate);
 
 			for(int i = 0; i < rays.Length; i++) {
 				Debug.DrawRay(rays[i].origin, rays[i].direction, Color.green, 1);
@@ -192,6 +194,8 @@ namespace NorvaVia {
 			animator.CrossFade(downState, 0.2f);
 			delayTimeElapsed = Time.time + downTime;
 			gunUp = false;
+			// A raise still pending from Up doesn't run on the lowered gun.
+			CancelInvoke("GunUp");
 			// Deactivation waits until the lowering time has passed.
 			Invoke("GunDown", downTime);
 
@@ -206,7 +210,10 @@ namespace NorvaVia {
 		/// Reloads ammo when the player presses on the reload button
 		/// </summary>
 		public void Reload() {
-			// Nothing happens when the magazine is already full.
+			// Reloading is ignored while the gun is lowered or still busy, and when the magazine is
+			// already full.
+			if(!gunUp) return;
+			if(!IsAvailable) return;
 			if(rounds >= gunProperties.Rounds) return;
 
 			// With no spare ammo, an infinite gun refills spare ammo to maxAmmo without loading
@@ -214,6 +221,7 @@ namespace NorvaVia {
 			if(ammo <= 0) {
 				if(infiniteBullets) {
 					ammo = maxAmmo;
+					bulletView.SetAmmo(ammo);
 				}
 				return;
 			}
