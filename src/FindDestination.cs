@@ -30,6 +30,10 @@ public class FindDestination : MonoBehaviour {
 				isFound = true;
 			}
 		}
+		else
+		{
+			parkingTime = 0f;
+		}
 	}
 
 	float AngleDir () {

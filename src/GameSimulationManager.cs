@@ -242,6 +242,7 @@ public class GameSimulationManager : MonoBehaviour {
 	IEnumerator DelayAndResetLevel () {
 		Time.timeScale = 1;
 		parkingTime = 0f;
+		StopCoroutine("StopAllVehSFX");
 
 		PanelPause.SetActive (false);
 		PanelResultFailure.SetActive (false);
@@ -362,7 +363,7 @@ public class GameSimulationManager : MonoBehaviour {
 	//#region Scores & Results
 
 	public void ShowResult (int resultCode) {
-		StartCoroutine(StopAllVehSFX());
+		StartCoroutine("StopAllVehSFX");
 
 		if (resultCode == 1) {  //show result panel with score
 			PanelResultSuccess.SetActive (true);
@@ -593,6 +594,8 @@ public class GameSimulationManager : MonoBehaviour {
 			if (!isDestinationFound && parkingTime > coolDownTime) {
 				StartCoroutine (UpdateDestinations ());
 			}
+		} else {
+			parkingTime = 0f;
 		}
 	}
 

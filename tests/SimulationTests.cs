@@ -91,6 +91,19 @@ public class SimulationTests : PlayerTest
 	}
 
 	[Fact]
+	public void ShortStopsAtTheDestinationDontAddUp()
+	{
+		PlayerPrefs.SetInt("PREFS_SEL_CHALLENGE", 4); // the one-destination truck, with FindDestination
+		Begin();
+		Do("hold UpArrow", "wait 3", "unhold UpArrow", "hold DownArrow", "wait 1.5", "unhold DownArrow"); // stopped on it
+		Do("hold UpArrow", "wait 1.5", "unhold UpArrow", "hold DownArrow", "wait 1", "unhold DownArrow"); // on past it
+		Do("click SimulM ToggleGear", "hold UpArrow", "wait 1.5", "unhold UpArrow", "hold DownArrow", "wait 1", "unhold DownArrow", "wait 0.5");
+		Assert.False(Active("PanelResultSuccess")); // back on it, 1.5 s
+		Do("wait 1");
+		Assert.True(Active("PanelResultSuccess"));
+	}
+
+	[Fact]
 	public void StarsAndCoinsByTimeLeft_AndRestart()
 	{
 		Begin();
