@@ -225,11 +225,23 @@ public class GameSimulationManager : MonoBehaviour {
 
 	public void OnHomeButtonClicked () {
 		Time.timeScale = 1;
+		if (bgmObj) {
+			BGMManager.instance.SetVolume (myVolBGM);
+		}
+		if (sfxObj) {
+			SFXManager.instance.SetVolume (myVolSFX);
+		}
 		Application.LoadLevel (GameData.SCENE_HOME);
 	}
 
 	public void OnMenuButtonClicked () {
 		Time.timeScale = 1;
+		if (bgmObj) {
+			BGMManager.instance.SetVolume (myVolBGM);
+		}
+		if (sfxObj) {
+			SFXManager.instance.SetVolume (myVolSFX);
+		}
 		Application.LoadLevel (GameData.SCENE_CHALLENGES);
 	}
 
@@ -363,6 +375,11 @@ public class GameSimulationManager : MonoBehaviour {
 	//#region Scores & Results
 
 	public void ShowResult (int resultCode) {
+		// One result a run: a second check reaching the parked truck pays nothing more.
+		if (isResultShown) {
+			return;
+		}
+		isResultShown = true;
 		StartCoroutine("StopAllVehSFX");
 
 		if (resultCode == 1) {  //show result panel with score

@@ -364,7 +364,7 @@ public class GarageManager : MonoBehaviour {
 		handlingUpgradePrice.text=""+GameData.UPGRADES_PRICE[cur_v_handling_stages[vehId - 1]];
 
 
-		if (GameData.MAX_POWER [vehId - 1] == cur_power) {
+		if (GameData.MAX_POWER [vehId - 1] <= cur_power) {
 			incPowerButton.SetActive (false);
 			powerTick.SetActive (true);
 		} else {
@@ -372,7 +372,7 @@ public class GarageManager : MonoBehaviour {
 			powerTick.SetActive (false);
 		}
 
-		if (GameData.MAX_BRAKE [vehId - 1] == cur_brake) {
+		if (GameData.MAX_BRAKE [vehId - 1] <= cur_brake) {
 			incBrakeButton.SetActive (false);
 			brakeTick.SetActive (true);
 		} else {
@@ -380,7 +380,7 @@ public class GarageManager : MonoBehaviour {
 			brakeTick.SetActive (false);
 		}
 
-		if (GameData.MAX_HANDLING [vehId - 1] == cur_handling) {
+		if (GameData.MAX_HANDLING [vehId - 1] <= cur_handling) {
 			incHandlingButton.SetActive (false);
 			handlingTick.SetActive (true);
 		} else {
@@ -449,6 +449,8 @@ public class GarageManager : MonoBehaviour {
 		if (Input.GetKeyDown (KeyCode.Escape)) {
 			if (PanelUnlockPopup.activeSelf) {
 				PanelUnlockPopup.SetActive (false);
+				curEnviId = PlayerPrefs.GetInt ("PREFS_CUR_ENVIID", 1);
+				curChallengeId = PlayerPrefs.GetInt ("PREFS_CUR_INF_CHALLENGETYPE", 1);
 			} else if (PanelGameMode.activeSelf) {
 				PanelGameMode.SetActive (false);
 				PanelEnviSel.SetActive (true);
@@ -1420,6 +1422,8 @@ public class GarageManager : MonoBehaviour {
 			SFXManager.instance.PlayButton ();
 		}
 		PanelUnlockPopup.SetActive (false);
+		curEnviId = PlayerPrefs.GetInt ("PREFS_CUR_ENVIID", 1);
+		curChallengeId = PlayerPrefs.GetInt ("PREFS_CUR_INF_CHALLENGETYPE", 1);
 	}
 
 	public void ShowNotEnoughPopup()

@@ -561,6 +561,7 @@ public class InfRacer_GameManager : MonoBehaviour {
 				 isContinueOver = true;
 				 isContinueTimerOn = false;
 				 continuePanelTimer = 6f;
+				 PanelContinue.SetActive(false);
 				 GameOver();
 		 }
 			 if(isContinuePanelOn || Time.timeScale == 0 || PanelPause.activeSelf ||isGameOver){
@@ -589,6 +590,7 @@ public class InfRacer_GameManager : MonoBehaviour {
 								gameTimer = gameTimer + Time.deltaTime;
 								remTime = levelTimer - gameTimer;
 								if(remTime<=0 && !isDeathSoundPlayed){
+										isContinueOver = true;
 										GameOver();
 								}
 						}
@@ -996,6 +998,12 @@ public class InfRacer_GameManager : MonoBehaviour {
 						SFXManager.instance.PlayButton();
 				}
 				Time.timeScale = 1;
+				if(bgmObj){
+						BGMManager.instance.SetVolume(myVolBGM);
+				}
+				if(sfxObj){
+						SFXManager.instance.SetVolume(myVolSFX);
+				}
 				Application.LoadLevel(GameData.SCENE_LOADING_LEVEL);
 		}
 		public void OnMenuButtonClicked(){
@@ -1020,6 +1028,12 @@ public class InfRacer_GameManager : MonoBehaviour {
 						SFXManager.instance.PlayButton();
 				}
 				Time.timeScale = 1f;
+				if(bgmObj){
+						BGMManager.instance.SetVolume(myVolBGM);
+				}
+				if(sfxObj){
+						SFXManager.instance.SetVolume(myVolSFX);
+				}
 				Application.LoadLevel (GameData.SCENE_HOME);
 		}
 		public void OnAccelApplied(){

@@ -87,6 +87,9 @@ public class GarageTests : PlayerTest
 		Assert.Equal("01000", Bits("PREFS_ARB_STATUS"));
 		Assert.Equal(11f, PlayerPrefsX.GetFloatArray("PREFS_VEH_HANDLING")[1], 4);
 		Shown("UpgradeItemSelectedImgs5", "!UpgradeItemsLockImgs5", "UpgradeItemsLockImgs0");
+		G("ShowUnlockUpgradableItemPopup 4", "OnUnlockYesClicked"); // ABS takes the maximum brake past it
+		Do("release PrevVehicleButton", "release NextVehicleButton");
+		Shown("brakeTick", "!incBrakeButton");
 		string before = Prefs();
 		G("UpgradeBrake", "ShowUnlockUpgradableItemPopup 6");
 		Shown("!PanelUnlockPopup");
@@ -138,6 +141,8 @@ public class GarageTests : PlayerTest
 		Shown("EnviSelButtons1", "!EnviLocks1", "WeatherSelButtons3", "!WeatherLocks3");
 		Assert.Equal("2|4", Vals(Pref("PREFS_CUR_ENVIID"), Ints("PREFS_ENVI_CUR_WEATHER")[1]));
 		Assert.Equal(125000 - 5000 - 25000 - 10000, Coins);
+		G("OnEnviSelected 3", "CloseUnlockPopup", "OnWeatherSelected 1"); // stage 3 not bought: the weather is stage 2's
+		Assert.Equal("1|1", Vals(Ints("PREFS_ENVI_CUR_WEATHER")[1], Ints("PREFS_ENVI_CUR_WEATHER")[2]));
 		Do("key Escape");
 		Shown("PanelGarage", "!PanelEnviSel");
 		G("OnGarageNextClicked");

@@ -103,7 +103,7 @@ public class RaceTests : PlayerTest
 	{
 		SeedGarage(1);
 		Do("load SceneHighway1", "wait 1", "click GameM OnPauseClicked", "click GameM " + button);
-		Assert.True(Engine.sceneName == scene && Time.timeScale == 1);
+		Assert.True(Engine.sceneName == scene && Time.timeScale == 1 && Find<AudioSource>("sfx").volume == 1);
 	}
 
 	[Fact]
@@ -202,8 +202,8 @@ public class RaceTests : PlayerTest
 		Assert.True(Number("labelResDist") > 0 && Text("labelResCloseCalls") != "");
 		Do("wait 0.2", "click GameM DoubleCash");
 		Assert.True(Text("labelResCoinsEarned") == (2 * coins).ToString() && Pref("PREFS_TOT_COINS") == 2 * coins && !Active("buttonDoubleCash"));
-		Do("wait 4"); // the expired continue timer ends the race once, and stays out
-		Assert.True(Active("PanelResult") && Gm.pbContinueTimer.value <= 0);
+		Do("wait 4"); // the expired continue timer ends the race once, and closes its panel
+		Assert.True(Shown("PanelResult", "!PanelContinue") && Gm.pbContinueTimer.value <= 0);
 	}
 
 	[Theory]
@@ -232,6 +232,7 @@ public class RaceTests : PlayerTest
 		Assert.InRange(Number("labelGameTimer"), 5, 15);
 		WaitUntil(() => Active("PanelResult"), 30);
 		Assert.True(Bike.health == 1 && Pref("PREFS_PLAYER_HISCORE_TIMER") > 0);
+		Assert.True(Gm.PanelAccidentCanvasGrp.alpha == 0 && !Active("PanelContinue")); // no crash, no continue
 	}
 
 	[Fact]

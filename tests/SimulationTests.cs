@@ -101,6 +101,8 @@ public class SimulationTests : PlayerTest
 		Assert.False(Active("PanelResultSuccess")); // back on it, 1.5 s
 		Do("wait 1");
 		Assert.True(Active("PanelResultSuccess"));
+		Do("wait 4");
+		Assert.Equal(Text("labelCoinsEarned"), Pref("PREFS_TOT_COINS").ToString()); // paid once
 	}
 
 	[Fact]
@@ -176,7 +178,8 @@ public class SimulationTests : PlayerTest
 		Do("wait 1", "click SimulM OnResumeButtonClicked", "wait 1");
 		Assert.True(Active("PanelGame") && Active("All Audio Sources"));
 		Assert.InRange(TimeLeft, left - 1.05f, left - 0.95f);
-		Do("click SimulM OnHomeButtonClicked");
+		Do("click SimulM OnPauseButtonClicked", "click SimulM OnHomeButtonClicked");
 		Assert.Equal("SceneHome", Engine.sceneName);
+		Assert.True(Find<AudioSource>("bgm").volume == 1 && Find<AudioSource>("sfx").volume == 1);
 	}
 }
