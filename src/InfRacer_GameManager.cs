@@ -632,7 +632,7 @@ public class InfRacer_GameManager : MonoBehaviour {
 						scorePts = scorePts + (1f*Time.deltaTime * (curSpeed/8));
 						labelScore.text = Mathf.RoundToInt(scorePts).ToString();
 						dist = dist + (1f*Time.deltaTime * curSpeed / 1000);
-						labelDist.text = dist.ToString("0.00");;
+						labelDist.text = dist.ToString("0.00");
 						labelSpeed.text = Mathf.RoundToInt(curSpeed * 2.5f).ToString();
 						labelGameTimer.text = remTime.ToString("0.00");
 				}
@@ -681,7 +681,6 @@ public class InfRacer_GameManager : MonoBehaviour {
 		}
 		void AddTrafficObjects(float zPos)   {   
 				int laneCnt = 0;
-				bool isGenerated = false;
 				for (int i=0; i<LanePoints.Length; i++) {
 						bool shouldGenerate = true;
 						// Check the posibility to generate traffic
@@ -766,8 +765,7 @@ public class InfRacer_GameManager : MonoBehaviour {
 		public void OnWatchVideoSuccessful(){
 				driverHealth = 1f;
 				reviveCount = reviveCount + 1;
-				int test = playerVeh.GetComponent<MyVehicleProp> ().lives;
-				playerVeh.GetComponent<InfRacer_Car4W> ().SetLives(test);
+				playerVeh.GetComponent<InfRacer_Car4W> ().SetLives(playerVeh.GetComponent<MyVehicleProp> ().lives);
 				StartCoroutine(ReSpawnEffect());
 				speed = defSpeed;
 				isContinuePanelOn = false;
@@ -799,8 +797,7 @@ public class InfRacer_GameManager : MonoBehaviour {
 				PlayerPrefs.SetInt("PREFS_TOT_REWARDCOINS",totRewardCoins - usedCoins);
 						driverHealth = 1f;
 						reviveCount = reviveCount + 1;
-						int test = playerVeh.GetComponent<MyVehicleProp> ().lives;
-						playerVeh.GetComponent<InfRacer_Car4W> ().SetLives(test);
+						playerVeh.GetComponent<InfRacer_Car4W> ().SetLives(playerVeh.GetComponent<MyVehicleProp> ().lives);
 						StartCoroutine(ReSpawnEffect());
 						speed = defSpeed;
 						isContinuePanelOn = false;
@@ -870,7 +867,7 @@ public class InfRacer_GameManager : MonoBehaviour {
 						PanelPause.SetActive(false);
 						PanelResult.SetActive(true);
 						speed = 20;
-						scorePts = scorePts + (closeCalls * 25);
+						scorePts = scorePts + (closeCalls * PtsCloseCallsBonus);
 						int totalOverallBonus = Mathf.RoundToInt(scorePts);
 						int curOverallScore = PlayerPrefs.GetInt(GameData.PREFS_TOPSCORE_OVERALLRACE,0);
 						curOverallScore = curOverallScore + totalOverallBonus;
@@ -909,9 +906,9 @@ public class InfRacer_GameManager : MonoBehaviour {
 						labelResScore.text = Mathf.RoundToInt(scorePts).ToString();
 						labelResCloseCalls.text = closeCalls.ToString();
 						labelResDist.text = dist.ToString("0.00 KMS");
-						labelResDistPts.text = Mathf.RoundToInt(dist * PtsDistBonus).ToString();;
+						labelResDistPts.text = Mathf.RoundToInt(dist * PtsDistBonus).ToString();
 						labelResHiSpeed.text = hiSpeedTimer.ToString("0.0 secs");
-						labelResHiSpeedPts.text = Mathf.RoundToInt(hiSpeedTimer * PtsHiSpeedBonus).ToString();;
+						labelResHiSpeedPts.text = Mathf.RoundToInt(hiSpeedTimer * PtsHiSpeedBonus).ToString();
 						StartCoroutine(ResultCoinsEarned());
 
 						
@@ -1297,11 +1294,11 @@ public class InfRacer_GameManager : MonoBehaviour {
 		void HighLightCurrentControl(Button[] controlButtons){
 				int curCtrl = PlayerPrefs.GetInt(GameData.PREFS_PLAYER_CONTROL_INF,GameData.CONTROL_TILT_ID);
 				if(curCtrl == GameData.CONTROL_TILT_ID){
-						vehScript.SetControl(1);
+						vehScript.SetControl(GameData.CONTROL_TILT_ID);
 						PanelTilt.SetActive(true);
 						PanelTouch.SetActive(false);
 				}else if(curCtrl == GameData.CONTROL_TOUCH_ID){
-						vehScript.SetControl(2);
+						vehScript.SetControl(GameData.CONTROL_TOUCH_ID);
 						PanelTilt.SetActive(false);
 						PanelTouch.SetActive(true);
 				}

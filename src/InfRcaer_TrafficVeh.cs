@@ -83,8 +83,6 @@ public class InfRcaer_TrafficVeh : MonoBehaviour {
 			indicators[1].SetActive(false);
 		}
 
-		int temp = PlayerPrefs.GetInt ("PREFS_PLAY_COUNT", 0);
-
 		if (gameManager.dirType == InfRacer_GameManager.InfiniteRacer_DirType.TwoWay) {
 			isTwoWayMode=true;
 		} else {
@@ -222,7 +220,6 @@ public class InfRcaer_TrafficVeh : MonoBehaviour {
 
 	void DriveBasedOnTraffic()
 	{
-		float distance = 0;
 		RaycastHit hit;
 		hit=new RaycastHit();
 		Vector3 sensorStartPos=sensorTransmitter.transform.position;
