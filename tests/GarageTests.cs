@@ -1,4 +1,4 @@
-// The garage and the challenges menu (J7-J13), played through the console player's scenes.
+// The garage and the challenges menu, played through the console player's scenes.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,7 +26,7 @@ public class GarageTests : PlayerTest
 	}
 
 	[Fact]
-	public void J7_FirstEntryIntroCoinsScoresAndName()
+	public void FirstEntryIntroCoinsScoresAndName()
 	{
 		PlayerPrefs.SetInt("PREFS_PLAYER_HISCORE_TIMER", 321);
 		Do("load SceneGarage");
@@ -47,7 +47,7 @@ public class GarageTests : PlayerTest
 	}
 
 	[Fact]
-	public void J8_BrowseBikesAndUnlockOne()
+	public void BrowseBikesAndUnlockOne()
 	{
 		Garage();
 		Shown("VehUnlockButton", "!NextButton");
@@ -65,7 +65,7 @@ public class GarageTests : PlayerTest
 	}
 
 	[Fact]
-	public void J9_UpgradesAndItemsUpToTheMaximumAndOnce()
+	public void UpgradesAndItemsUpToTheMaximumAndOnce()
 	{
 		Garage();
 		G("ShowUnlockUpgradableItemPopup 6");
@@ -97,7 +97,7 @@ public class GarageTests : PlayerTest
 	}
 
 	[Fact]
-	public void J10_DecalPreviewedThenBoughtColoursAndHorns()
+	public void DecalPreviewedThenBoughtColoursAndHorns()
 	{
 		Garage();
 		G("ShowUnlockVehiclePopup", "OnUnlockYesClicked", "OnPaintClicked", "RefreshDecalStatus", "OnDecalSelected 3");
@@ -126,7 +126,7 @@ public class GarageTests : PlayerTest
 	}
 
 	[Fact]
-	public void J11_RaceSetUpPanelsAndStart()
+	public void RaceSetUpPanelsAndStart()
 	{
 		Garage(100000);
 		Do("release NextVehicleButton");
@@ -200,7 +200,7 @@ public class GarageTests : PlayerTest
 	}
 
 	[Fact]
-	public void J12_FreeCashStoreUnpaidStarterPackAndPaidByTheTest()
+	public void FreeCashStoreUnpaidStarterPackAndPaidByTheTest()
 	{
 		Garage();
 		G("OnFreeCashButtonClicked", "OnFacebookLikeClicked", "OnFacebookLikeClicked", "OnTwitterFollowClicked", "OnInstallNowClicked 3", "OnWatchVideoClicked");
@@ -229,7 +229,7 @@ public class GarageTests : PlayerTest
 	}
 
 	[Fact]
-	public void J13_ChallengesMenu()
+	public void ChallengesMenu()
 	{
 		Do("load SceneGarage", "wait 0.1", "load SceneChallenges", "wait 0.1");
 		Shown("EnviLocks3", "!EnviLocks0");

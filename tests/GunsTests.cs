@@ -1,4 +1,4 @@
-// J20, the gun kit in SceneGuns: firing, reloading, switching, buying ammo, the fps keys and the touch pad.
+// The gun kit in SceneGuns: firing, reloading, switching, buying ammo, the fps keys and the touch pad.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

@@ -1,5 +1,5 @@
-// J1-J6 (splash and loading, home menu, promo codes, rate-me and ads popups, music and sound,
-// plug-in services), then the rules they rest on.
+// Splash and loading, home menu, promo codes, rate-me and ads popups, music and sound, plug-in
+// services, then the rules they rest on.
 using System;
 using System.Globalization;
 using System.IO;
@@ -33,7 +33,7 @@ public class HomeTests : PlayerTest, IDisposable
 	const string TopBanner = "shown (UpperCenter, BANNER)";
 
 	[Fact]
-	public void J1_SplashFadesToHomeAndRaceGoesThroughLoading()
+	public void SplashFadesToHomeAndRaceGoesThroughLoading()
 	{
 		Do("wait 1");
 		Assert.Equal("SceneSplash", Engine.sceneName);
@@ -50,7 +50,7 @@ public class HomeTests : PlayerTest, IDisposable
 	}
 
 	[Fact]
-	public void J2_HomeMenuSettingsControlsExitCreditsAndUrl()
+	public void HomeMenuSettingsControlsExitCreditsAndUrl()
 	{
 		Do("wait 3");
 		Assert.True(Active("buttonRemAds"));
@@ -88,7 +88,7 @@ public class HomeTests : PlayerTest, IDisposable
 	}
 
 	[Fact]
-	public void J3_WrongLoginThenPromoCodeAddsCoins()
+	public void WrongLoginThenPromoCodeAddsCoins()
 	{
 		Do("wait 3", "click HomeManager OnSplUserClicked", "type ipUserId racer", "type ipPassword 1234", "click HomeManager OnLoginClicked");
 		Assert.Equal("Invalid UserId/Password!", Find<Text>("textLoginMsg").text);
@@ -123,7 +123,7 @@ public class HomeTests : PlayerTest, IDisposable
 	}
 
 	[Fact]
-	public void J4_RatePanelOpensOnThirdVisitAndRateNowRates()
+	public void RatePanelOpensOnThirdVisitAndRateNowRates()
 	{
 		Do("wait 3");
 		PlayerPrefs.SetInt(GameData.PREFS_PLAYED_CNT, 2);
@@ -165,7 +165,7 @@ public class HomeTests : PlayerTest, IDisposable
 	}
 
 	[Fact]
-	public void J5_IntroOnceThenLoopAndEffectsAtSavedVolume()
+	public void IntroOnceThenLoopAndEffectsAtSavedVolume()
 	{
 		Restart("PREFS_BGM_VOL", 0.6f, "PREFS_SFX_VOL", 0.4f);
 		AudioSource bgm = Audio("bgm");
@@ -190,7 +190,7 @@ public class HomeTests : PlayerTest, IDisposable
 	}
 
 	[Fact]
-	public void J6_PluginStartServicesAndUnpaidPurchase()
+	public void PluginStartServicesAndUnpaidPurchase()
 	{
 		Do("wait 0.02");
 		Assert.True(Logged("[AdMob] Initialised (banner unit YOUR_BANNER_AD_UNIT_ID)"));

@@ -1,4 +1,4 @@
-// J21, localization in SceneHome: language buttons, the localized text's colour callback, the language toggle.
+// Localization in SceneHome: language buttons, the localized text's colour callback, the language toggle.
 using I2.Loc;
 using UnityEngine.UI;
 using Xunit;

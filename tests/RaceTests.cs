@@ -1,4 +1,4 @@
-// The race (SceneLoading, SceneHighway1): jobs J14-J18 through the player, then the rules they rest on.
+// The race (SceneLoading, SceneHighway1) through the player, then the rules it rests on.
 // The bike starts between the two middle lanes, out of the cars' way; tests steer it into a lane to
 // crash, and re-seed Random for a run with the traffic they need (thieves, the van, the signal).
 using System;
@@ -43,7 +43,7 @@ public class RaceTests : PlayerTest
 	[InlineData(2, 2, 2, 2, 4)]
 	[InlineData(3, 1, 3, 3, 2)]
 	[InlineData(4, 1, 4, 1, 3)]
-	public void J14_RaceStartsFromTheGarageChoices(int challenge, int dir, int veh, int stage, int weather)
+	public void RaceStartsFromTheGarageChoices(int challenge, int dir, int veh, int stage, int weather)
 	{
 		SeedGarage(challenge, dir, veh, stage, weather);
 		Do("load SceneLoading", "wait 3");
@@ -63,7 +63,7 @@ public class RaceTests : PlayerTest
 	}
 
 	[Fact]
-	public void J15_Driving()
+	public void Driving()
 	{
 		SeedGarage(1, 2);
 		Do("load SceneHighway1", "wait 1.5", "click GameM SetPlayerControl 2");
@@ -99,7 +99,7 @@ public class RaceTests : PlayerTest
 	[InlineData("OnRestartClicked", "SceneLoading")]
 	[InlineData("OnMenuButtonClicked", "SceneLoadingGarage")]
 	[InlineData("OnHomeClicked", "SceneHome")]
-	public void J15_PauseMenuLeavesTheRace(string button, string scene)
+	public void PauseMenuLeavesTheRace(string button, string scene)
 	{
 		SeedGarage(1);
 		Do("load SceneHighway1", "wait 1", "click GameM OnPauseClicked", "click GameM " + button);
@@ -107,7 +107,7 @@ public class RaceTests : PlayerTest
 	}
 
 	[Fact]
-	public void J16_TrafficAndRoadEvents()
+	public void TrafficAndRoadEvents()
 	{
 		SeedGarage(1, 2);
 		Do("load SceneHighway1", "press ButtonBrake", "wait 3");
@@ -168,7 +168,7 @@ public class RaceTests : PlayerTest
 	}
 
 	[Fact]
-	public void J17_CrashContinueAndResults()
+	public void CrashContinueAndResults()
 	{
 		UnityEngine.Random.InitState(2);
 		MyVehicleProp bike = Resources.LoadAll<GameObject>("MyBikes").Select(b => b.GetComponent<MyVehicleProp>()).First(p => p.lives > 1);
@@ -249,7 +249,7 @@ public class RaceTests : PlayerTest
 	}
 
 	[Fact]
-	public void J18_VanThiefShotAndHelicopterHealth()
+	public void VanThiefShotAndHelicopterHealth()
 	{
 		SeedGarage(1, 2);
 		UnityEngine.Random.InitState(7);

@@ -1,4 +1,4 @@
-// J19, the truck simulation, through the player: SceneLoadingChallenge, SceneSimulation and the MyCarSim trucks.
+// The truck simulation, through the player: SceneLoadingChallenge, SceneSimulation and the MyCarSim trucks.
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,7 +39,7 @@ public class SimulationTests : PlayerTest
 	}
 
 	[Fact]
-	public void J19_ChallengeLevelFromLoaderToSuccess()
+	public void ChallengeLevelFromLoaderToSuccess()
 	{
 		Do("load SceneLoadingChallenge", "wait 3.5");
 		Assert.Equal("SceneSimulation", Engine.sceneName);

@@ -1,4 +1,4 @@
-// J22, utilities: SceneReset, TestRayCast, TestRigidbody, spark auto-destroy and the I2 coroutine helpers.
+// Utilities: SceneReset, TestRayCast, TestRigidbody, spark auto-destroy and the I2 coroutine helpers.
 using System.Collections;
 using UnityEngine;
 using Xunit;
